@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class CustomAnimation : MonoBehaviour {
+
+	bool onStart = false;
+
+	// Update is called once per frame
+	void Update () {
+		if (!onStart) {
+			return;
+		}
+	}
+
+	void init() {
+
+	}
+}

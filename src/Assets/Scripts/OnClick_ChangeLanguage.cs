@@ -1,0 +1,31 @@
+using System;
+using UnityEngine;
+
+public class OnClick_ChangeLanguage : MonoBehaviour
+{
+	public string[] langs;
+
+	public int count;
+
+	private MyLocalization localization;
+
+	private void Start()
+	{
+		this.localization = GameObject.FindGameObjectWithTag("WindowManager").GetComponent<MyLocalization>();
+		string language = this.localization.GetLanguage();
+		for (int i = 0; this.langs != null && i < this.langs.Length; i++)
+		{
+			string text = this.langs[i];
+			if (text.Equals(language))
+			{
+				this.count = i;
+			}
+		}
+	}
+
+	private void OnMouseClick()
+	{
+		this.count = (this.count + 1) % this.langs.Length;
+		this.localization.ChangeLanguage(this.langs[this.count]);
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class Setting : MonoBehaviour
+{
+	private void OnMouseDown()
+	{
+		Application.LoadLevel("Setting");
+	}
+}

@@ -1,0 +1,21 @@
+using UnityEngine;
+
+public class ShopItem : MonoBehaviour
+{
+	public GameObject effect;
+
+	private void OnMousePressed()
+	{
+		this.effect.SetActiveRecursively(true);
+	}
+
+	private void OnMouseOut()
+	{
+		this.effect.SetActiveRecursively(false);
+	}
+
+	private void OnMouseClick()
+	{
+		this.effect.SetActiveRecursively(false);
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class Button_Continue : MonoBehaviour {
+	
+	void OnMouseClick()
+	{
+		GameObject.FindGameObjectWithTag("GameManager").SendMessage("ShowPauseMenu",false);
+	}
+}

@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class BoardMouseEvent : MonoBehaviour 
+{
+	private void OnMouseDown()
+	{
+	}
+		
+	private void OnMouseDrag()
+	{
+		
+	}
+	
+	private void OnMouseUp()
+	{
+	}
+}

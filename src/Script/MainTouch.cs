@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class MainTouch : MonoBehaviour
+{
+	
+	private void Start()
+	{
+	}
+	
+	private void Update()
+	{
+		
+	}
+}

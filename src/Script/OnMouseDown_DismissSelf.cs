@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class OnMouseDown_DismissSelf : MonoBehaviour 
+{
+	
+	public void OnMouseDown()
+	{
+	}
+}

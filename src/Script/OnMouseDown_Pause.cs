@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class OnMouseDown_Pause : MonoBehaviour {
+	
+	public void OnMouseDown()
+	{
+		GameManager gameManager = GameObject.FindGameObjectWithTag("GameManager").GetComponent<GameManager>();
+	
+	}
+
+}

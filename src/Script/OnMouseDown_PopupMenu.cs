@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class OnMouseDown_PopupMenu : MonoBehaviour 
+{
+	public GameObject popupMenuObj;
+	
+	public void OnMouseDown()
+	{
+		popupMenuObj.SetActiveRecursively(true);
+	}
+}
