@@ -51,7 +51,7 @@ public class SwitchButton : LinkHole {
 							AudioManager.instance.PlayEffect (soundBreak);
 						}
 					}
-					if (!isMoveSounded && movement.gameObject.name.Contains ("Wall") && movement.type == Movement.Type.MOVE) {
+					if (!isMoveSounded && movement.gameObject.name.Contains ("Wall") && movement.type != Movement.Type.BREAK) {
 						isMoveSounded = true;
 						if (soundMove != null) {
 							AudioManager.instance.PlayEffect (soundMove);
@@ -73,7 +73,7 @@ public class SwitchButton : LinkHole {
 			foreach (Movement movement in movements) {
 				if (movement != null) {
 					movement.SendMessage ("OnStop", SendMessageOptions.DontRequireReceiver);
-					if (!isMoveSounded && movement.gameObject.name.Contains ("Wall") && movement.type == Movement.Type.MOVE) {
+					if (!isMoveSounded && movement.gameObject.name.Contains ("Wall") && movement.type != Movement.Type.BREAK) {
 						isMoveSounded = true;
 						if (soundMove != null) {
 							AudioManager.instance.PlayEffect (soundMove);

@@ -129,7 +129,7 @@ public class CellAI : PausibleBehaviour
         {
             foreach (Tentacler t in tentaclers)
             {
-                if (t.state != Tentacler.State.WAITING && t.targetLinkHole != null && t.targetLinkHole is CellBase)
+                if (t.state != Tentacler.State.NONE && t.targetLinkHole != null && t.targetLinkHole is CellBase)
                 {
                     returnVal.Add((CellBase)t.targetLinkHole);
                 }
@@ -340,7 +340,7 @@ public class CellAI : PausibleBehaviour
 		{
 			ActiveCell ac = (ActiveCell)cell;
 			foreach(Tentacler t in ac.tentaclerList)
-				if(t.state == Tentacler.State.WAITING)
+				if(t.state == Tentacler.State.NONE)
 					returnVal++;
 		}
 		
@@ -453,7 +453,7 @@ public class CellAI : PausibleBehaviour
 	public void SetReturn(List<Tentacler> tentaclers)
 	{
 		foreach(Tentacler t in tentaclers)
-			if(t != null && t.state != Tentacler.State.WAITING)
+			if(t != null && t.state != Tentacler.State.NONE)
 				t.SetReturning();
 	}
 	

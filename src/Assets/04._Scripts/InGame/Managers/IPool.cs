@@ -1,0 +1,7 @@
+using UnityEngine;
+
+// PoolManager sends these when it activates or deactivates a pooled object.
+public interface IPool {
+	void OnPoolActive();
+	void OnPoolDeactive();
+}

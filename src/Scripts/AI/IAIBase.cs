@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public interface IAIBase {
+	void GoAI(CellBase thisCell, CellAI ai);
+}
