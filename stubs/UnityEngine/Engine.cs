@@ -403,7 +403,7 @@ namespace UnityEngine
 		public static GameObject Pick(Vector3 screen)
 		{
 			GUIElement gui = SceneObjects().SelectMany(g => g.components.OfType<GUIElement>())
-				.Where(e => e.enabled && e.HitTest(screen)).OrderByDescending(e => e.transform.position.z).FirstOrDefault();
+				.Where(e => e.enabled && e.gameObject.layer != 2 && e.HitTest(screen)).OrderByDescending(e => e.transform.position.z).FirstOrDefault();
 			if (gui != null) return gui.gameObject;
 			foreach (Camera cam in Camera.allCameras.OrderByDescending(c => c.depth)) {
 				RaycastHit hit;

@@ -20,6 +20,15 @@ namespace UnityEngine
 			}
 		}
 
+		public bool Raycast(Ray ray, out RaycastHit hitInfo, float distance)
+		{
+			hitInfo = new RaycastHit();
+			float t = Intersect(ray);
+			if (t < 0f || t > distance) return false;
+			hitInfo.collider = this; hitInfo.distance = t; hitInfo.point = ray.GetPoint(t);
+			return true;
+		}
+
 		// The shape in local space: a segment from p0 to p1 swept by radius (a box has radius 0 and half extents).
 		internal virtual Vector3 LocalCenter { get { return Vector3.zero; } }
 		internal virtual Vector3 LocalExtents { get { return Vector3.one * 0.5f; } }

@@ -1,0 +1,65 @@
+// What the absent .unity and .prefab files would hold, built in code: small builders that the scenes share.
+using System;
+using UnityEngine;
+
+public static class Kit
+{
+	public const int ScreenWidth = 960, ScreenHeight = 640;
+
+	// An object with its components, under a parent (keeping its local position), on the parent's layer.
+	public static GameObject Obj(string name, Transform parent, params Type[] components)
+	{
+		GameObject g = new GameObject(name, components);
+		if (parent != null) {
+			g.transform.parent = parent;
+			g.transform.localPosition = Vector3.zero;
+			g.layer = parent.gameObject.layer;
+		}
+		return g;
+	}
+
+	public static GameObject Obj(string name, Transform parent, Vector3 localPosition, params Type[] components)
+	{
+		GameObject g = Obj(name, parent, components);
+		g.transform.localPosition = localPosition;
+		return g;
+	}
+
+	public static T Add<T>(GameObject g) where T : Component { return g.AddComponent<T>(); }
+
+	// The orthographic main camera looking at the board from z = -10.
+	public static Camera MainCamera(float orthographicSize)
+	{
+		GameObject g = Obj("Main Camera", null, new Vector3(0f, 0f, -10f), typeof(Camera));
+		g.tag = "MainCamera";
+		Camera cam = g.GetComponent<Camera>();
+		cam.orthographicSize = orthographicSize;
+		return cam;
+	}
+
+	// A GUITexture centred at a viewport point, w x h pixels, showing a texture from Resources (blank placeholder art).
+	public static GUITexture Texture(string name, Transform parent, float vx, float vy, float z, float w, float h, string texture)
+	{
+		GameObject g = Obj(name, parent, typeof(GUITexture));
+		g.transform.position = new Vector3(vx, vy, z);
+		g.transform.localScale = Vector3.zero;
+		GUITexture t = g.GetComponent<GUITexture>();
+		t.pixelInset = new Rect(-w / 2f, -h / 2f, w, h);
+		t.color = Color.gray;
+		if (texture != null) t.texture = (Texture)Resources.Load(texture, typeof(Texture));
+		return t;
+	}
+
+	// A GUIText at a viewport point; with a key it takes its text from the language file (GUITextLocalization).
+	public static GUIText Text(string name, Transform parent, float vx, float vy, float z, string text, string key)
+	{
+		GameObject g = Obj(name, parent, typeof(GUIText));
+		g.transform.position = new Vector3(vx, vy, z);
+		g.transform.localScale = Vector3.one;
+		GUIText t = g.GetComponent<GUIText>();
+		t.anchor = TextAnchor.MiddleCenter;
+		t.text = text ?? "";
+		if (key != null) g.AddComponent<GUITextLocalization>().key = key;
+		return t;
+	}
+}

@@ -1,0 +1,22 @@
+// Stand-in for the Android in-app billing plugin (IABAndroid; the real plugin is not available here): no store,
+// every purchase is answered unpaid by the message "PurchaseFail" to the scene's objects, as the plugin answers by message.
+using UnityEngine;
+
+public static class IABAndroid
+{
+	public static bool answerPaidForTests;	// only a test sets it: purchases are then answered "PurchaseSuccess"
+
+	public static void init(string publicKey) { }
+
+	public static void purchaseProduct(string productId)
+	{
+		string answer = answerPaidForTests ? "PurchaseSuccess" : "PurchaseFail";
+		Debug.Log("IABAndroid: purchase of " + productId + " answered " + answer);
+		foreach (GameObject g in Object.FindSceneObjectsOfType(typeof(GameObject)))
+			if (g != null) g.SendMessage(answer, SendMessageOptions.DontRequireReceiver);
+	}
+
+	public static void stopBillingService() { }
+}
+
+public class StoreKitProduct { }

@@ -1,0 +1,58 @@
+// Drives the player in-process, as a user types its commands, on a fresh PlayerPrefs file.
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public class Play
+{
+	public readonly StringWriter output = new StringWriter();
+	public readonly Player player;
+
+	public Play()
+	{
+		PlayerPrefs.path = Path.Combine(Path.GetTempPath(), "tentacle-test-prefs.txt");
+		PlayerPrefs.Reload();
+		PlayerPrefs.DeleteAll();
+		UnityEngine.Random.seed = 1;
+		player = new Player(output);
+	}
+
+	// Starts at the splash and waits until the named scene is loaded.
+	public Play StartAt(string scene)
+	{
+		player.Start();
+		Until("scene " + scene);
+		return this;
+	}
+
+	// Lets game time pass until the output holds the text; fails after the given seconds.
+	public void Until(string text, float seconds = 10f)
+	{
+		for (float t = 0f; t < seconds; t += Engine.frameTime) {
+			if (output.ToString().Contains(text)) return;
+			Engine.Frame();
+		}
+		Assert.Fail("never saw \"" + text + "\" in:\n" + output);
+	}
+
+	public string Screen() { return player.Show(); }
+
+	// The line of the screen that shows the named object.
+	public string Line(string name) { return Screen().Split('\n').FirstOrDefault(l => l.StartsWith(name + " (")); }
+
+	public GameObject Find(string name) { return Engine.AllObjects().FirstOrDefault(g => g.name == name); }
+
+	public void Click(string name)
+	{
+		string line = Line(name);
+		Assert.True(line != null, name + " is not on the screen:\n" + Screen());
+		string[] xy = line.Substring(line.IndexOf('(') + 1, line.IndexOf(')') - line.IndexOf('(') - 1).Split(',');
+		player.Click(float.Parse(xy[0]), float.Parse(xy[1]));
+	}
+
+	public void NoErrors() { Assert.Empty(Engine.exceptions); }
+}
