@@ -62,4 +62,39 @@ public static class Kit
 		if (key != null) g.AddComponent<GUITextLocalization>().key = key;
 		return t;
 	}
+
+	// The Dialog_OK prefab: a popup (tag "Popup") with its message and the button "OK", whose TouchButton sends the click to the dialog.
+	public static GameObject DialogOK()
+	{
+		GameObject dialog = Dialog(typeof(Dialog_OK));
+		dialog.GetComponent<Dialog_OK>().guiText = dialog.transform.Find("Text").guiText;
+		DialogButton("OK", dialog, 0.5f, "dialog_ok");
+		return Engine.Prefab(dialog);
+	}
+
+	// The Dialog_YesNo prefab: the message and the buttons "Yes" and "No".
+	public static GameObject DialogYesNo()
+	{
+		GameObject dialog = Dialog(typeof(Dialog_YesNo));
+		dialog.GetComponent<Dialog_YesNo>().guiText = dialog.transform.Find("Text").guiText;
+		DialogButton("Yes", dialog, 0.4f, "dialog_yes");
+		DialogButton("No", dialog, 0.6f, "dialog_no");
+		return Engine.Prefab(dialog);
+	}
+
+	static GameObject Dialog(Type script)
+	{
+		GameObject dialog = Obj(script.Name, null, script);
+		dialog.tag = "Popup";
+		Texture("Frame", dialog.transform, 0.5f, 0.5f, 20f, 600f, 360f, "Image/Dialog/dialog_bg");
+		Text("Text", dialog.transform, 0.5f, 0.6f, 21f, "", null).gameObject.layer = 2;
+		return dialog;
+	}
+
+	static void DialogButton(string name, GameObject dialog, float vx, string key)
+	{
+		GUIText button = Text(name, dialog.transform, vx, 0.35f, 21f, name, key);
+		button.fontSize = 40;
+		button.gameObject.AddComponent<TouchButton>().receiver = dialog;
+	}
 }

@@ -6,6 +6,16 @@ public static partial class Scenes
 	public static void Register()
 	{
 		Engine.RegisterScene("Splash", Splash);
+		Engine.RegisterScene("Title", Title);
+		Engine.RegisterScene("MainMenu", MainMenu);
+		Engine.RegisterScene("ChapterSelection", ChapterSelection);
+		Engine.RegisterScene("LevelSelection", LevelSelection);
+		Engine.RegisterScene("Story", Story);
+		Engine.RegisterScene("Temp_Loading", Temp_Loading);
+		Engine.RegisterScene("Credit", Credit);
+		Engine.RegisterScene("SunlightShop", SunlightShop);
+		Engine.RegisterScene("Setting", Setting);
+		Engine.RegisterScene("Game_Type_01", Game_Type_01);
 	}
 
 	// The first scene: the objects that stay for the whole game, then Splash goes on to the title.

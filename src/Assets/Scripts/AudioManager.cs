@@ -5,7 +5,7 @@ public class AudioManager : MonoBehaviour {
 	
 	public static AudioManager instance;
 	
-	public string bgmPath = "Sound/BGM/";
+	const string BGM_PATH = "Sound/BGM/";
 	
 	private bool onBGM = true;
 	private bool onEffect = true;
@@ -31,7 +31,7 @@ public class AudioManager : MonoBehaviour {
 	public void PlayBGM(string name){
 		if(audioSource.clip == null || audioSource.clip.name != name){
 			audioSource.Stop();
-			audioSource.clip = (AudioClip)Resources.Load(bgmPath + name, typeof(AudioClip));
+			audioSource.clip = (AudioClip)Resources.Load(BGM_PATH + name, typeof(AudioClip));
 		}
 		audioSource.loop = true;
 		if(onBGM && audioSource.clip != null && !audioSource.isPlaying){

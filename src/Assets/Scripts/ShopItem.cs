@@ -4,6 +4,10 @@ public class ShopItem : MonoBehaviour
 {
 	public GameObject effect;
 
+	public GameObject parentObj;
+
+	public int index;
+
 	private void OnMousePressed()
 	{
 		this.effect.SetActiveRecursively(true);
@@ -17,5 +21,6 @@ public class ShopItem : MonoBehaviour
 	private void OnMouseClick()
 	{
 		this.effect.SetActiveRecursively(false);
+		this.parentObj.SendMessage("Purchase", this.index);
 	}
 }

@@ -53,7 +53,7 @@ public class CountAndStart : PausibleBehaviour {
 			if (state == State.PRE_TITLE) {
 				if (timeSum > preTitleDelay) {
 					if (soundTitle != null) {
-						audio.PlayOneShot(soundTitle);
+						AudioManager.instance.PlayEffect(soundTitle);
 					}
 
 					if (titleMesh != null) {
