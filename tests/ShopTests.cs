@@ -1,4 +1,5 @@
-// Job 13: sunlight gifts, the review reward and the shop, through the player's scenes.
+// Job 13: the sunlight gifts, the review reward and the shop (the billing stand-in answers unpaid); and the rules they rest on.
+using System;
 using UnityEngine;
 using Xunit;
 
@@ -6,40 +7,88 @@ public class ShopTests
 {
 	readonly Play play = new Play();
 
-	Play Shop()
+	// Does the action, then lets time pass until the output printed after it holds the text.
+	void Then(Action action, string text)
 	{
-		play.player.Start();
-		Engine.Frame();
-		Application.LoadLevel("SunlightShop");
-		play.Until("scene SunlightShop");
-		play.player.Wait(0.5f);
-		return play;
+		int mark = play.output.ToString().Length;
+		action();
+		for (float t = 0f; t < 10f; t += Engine.frameTime) {
+			if (play.output.ToString().IndexOf(text, mark, StringComparison.Ordinal) >= 0) return;
+			Engine.Frame();
+		}
+		Assert.Fail("never saw \"" + text + "\" after the action in:\n" + play.output);
 	}
 
-	[Fact]
-	public void PurchaseAsksThenFailsWithItsDialogAndNoSunlight()
+	string Dialog() { string line = play.Line("Text"); return line == null ? null : line.Substring(line.IndexOf('"')); }
+
+	void MainMenu()
 	{
-		Shop();
-		Assert.Contains("\"0\"", play.Line("Sunlight"));
-		play.Click("Item0");
-		Assert.Contains("Buy 100 sunlight for $0.99?", play.Screen());
-		play.Click("Yes");
+		play.StartAt("MainMenu");
 		play.player.Wait(0.5f);
-		Assert.Contains("The purchase failed.", play.Screen());
-		Assert.Null(play.Line("Progress"));
+	}
+
+	void Shop()
+	{
+		MainMenu();
+		play.Click("OK");	// the first visit's gift
+		Then(() => play.Click("Shop"), "scene SunlightShop");
+		play.player.Wait(0.5f);
+	}
+
+	// From the main menu (or level selection) to a chapter's level selection, through the chapter strip.
+	void Chapter(int chapter)
+	{
+		Then(() => { if (play.Line("Play") != null) play.Click("Play"); else play.Click("Back"); }, "scene ChapterSelection");
+		play.player.Wait(0.5f);
+		if (chapter > 1) play.player.Drag(780f, 320f, 780f - 300f * (chapter - 1), 320f);
+		play.player.Wait(3f);
+		Then(() => play.Click("Chapter" + chapter), "scene LevelSelection");
+		play.player.Wait(0.5f);
+	}
+
+	int Shown() { return int.Parse(play.Line("Sunlight").Split('"')[1]); }
+
+	[Fact]
+	public void Job13_FirstMainMenuVisitGives50WithItsDialogTheNextNothing()
+	{
+		MainMenu();
+		Assert.Equal("\"A gift for you:\\n50 sunlight!\"", Dialog());
+		Assert.Equal(50, PreferencesManager.GetSunlight());
 		play.Click("OK");
-		play.player.Wait(1f);
-		Assert.DoesNotContain("failed", play.Screen());
-		Assert.Contains("\"0\"", play.Line("Sunlight"));
-		Assert.Equal(0, PreferencesManager.GetSunlight());
+		play.player.Wait(0.5f);
+		Assert.Null(Dialog());
+		Then(() => play.Click("Shop"), "scene SunlightShop");
+		play.player.Wait(0.5f);
+		Assert.Equal(50, Shown());
+		Then(() => play.Click("Back"), "scene MainMenu");
+		play.player.Wait(0.5f);
+		Assert.Null(Dialog());
+		Assert.Equal(50, PreferencesManager.GetSunlight());
 		play.NoErrors();
 	}
 
 	[Fact]
-	public void PaidAnswerAddsTheItemsSunlightCountingUp()
+	public void Job13_PurchaseAsksThenFailsWithItsDialogAndNoSunlight()
 	{
 		Shop();
-		PreferencesManager.SetSunlight(50);
+		play.Click("Item0");
+		Assert.Equal("\"Buy 100 sunlight for $0.99?\"", Dialog());
+		play.Click("Yes");
+		play.player.Wait(0.5f);
+		Assert.Equal("\"The purchase failed.\"", Dialog());
+		Assert.Null(play.Line("Progress"));
+		play.Click("OK");
+		play.player.Wait(1.5f);
+		Assert.Null(Dialog());
+		Assert.Equal(50, Shown());
+		Assert.Equal(50, PreferencesManager.GetSunlight());
+		play.NoErrors();
+	}
+
+	[Fact]
+	public void Job13_APaidAnswerAddsTheItemsSunlightAndTheLabelCountsUpToIt()
+	{
+		Shop();
 		IABAndroid.answerPaidForTests = true;
 		try {
 			play.Click("Item2");
@@ -49,26 +98,81 @@ public class ShopTests
 		}
 		Assert.Equal(675, PreferencesManager.GetSunlight());
 		play.player.Wait(0.5f);
-		int shown = int.Parse(play.Line("Sunlight").Split('"')[1]);
-		Assert.InRange(shown, 51, 674);
+		Assert.InRange(Shown(), 51, 674);
 		play.player.Wait(1f);
-		Assert.Contains("\"675\"", play.Line("Sunlight"));
-		Assert.DoesNotContain("failed", play.Screen());
+		Assert.Equal(675, Shown());
+		Assert.Null(Dialog());
+		Assert.Null(play.Line("Progress"));
 		play.NoErrors();
 	}
 
 	[Fact]
-	public void NoClosesThePurchaseDialogWithoutBuying()
+	public void NoClosesThePurchaseDialogWithoutBuyingAndEachItemAsksForItsOwnProduct()
 	{
 		Shop();
 		play.Click("Item4");
+		Assert.Equal("\"Buy 3000 sunlight for $19.99?\"", Dialog());
 		play.Click("No");
 		play.player.Wait(0.5f);
-		Assert.Null(play.Line("Text"));
-		Assert.Null(play.Line("Progress"));
-		Assert.Equal(0, PreferencesManager.GetSunlight());
+		Assert.Null(Dialog());
+		Assert.DoesNotContain("IABAndroid", play.output.ToString());
+		Assert.Equal(50, PreferencesManager.GetSunlight());
 		play.Click("Item1");
-		Assert.Contains("Buy 225 sunlight", play.Screen());
+		Assert.Equal("\"Buy 225 sunlight for $1.99?\"", Dialog());
+		play.NoErrors();
+	}
+
+	[Fact]
+	public void TheGiftOf100ComesOnceLevel3_1HasAScoreAndOnlyOnce()
+	{
+		PreferencesManager.SetSunlightState(1);
+		PreferencesManager.SetSunlight(10);
+		MainMenu();
+		Assert.Null(Dialog());
+		PreferencesManager.SetLevelScore(LevelData.GetLevelSigniture(3, 1), 1);
+		for (int visit = 0; visit < 2; visit++) {
+			Then(() => play.Click("Shop"), "scene SunlightShop");
+			play.player.Wait(0.5f);
+			Then(() => play.Click("Back"), "scene MainMenu");
+			play.player.Wait(0.5f);
+			Assert.Equal(visit == 0 ? "\"You reached chapter 3:\\n100 sunlight for you!\"" : null, Dialog());
+			Assert.Equal(110, PreferencesManager.GetSunlight());
+			if (visit == 0) play.Click("OK");
+		}
+		play.NoErrors();
+	}
+
+	[Fact]
+	public void Job13_TheReviewDialogShowsOnceInChapter2AndNoClosesIt()
+	{
+		MainMenu();
+		play.Click("OK");
+		Chapter(2);
+		Assert.Equal("\"Do you like the game?\\nRate it and get 50 sunlight.\"", Dialog());
+		play.Click("No");
+		play.player.Wait(0.5f);
+		Assert.Null(Dialog());
+		Chapter(2);
+		Assert.Null(Dialog());
+		Assert.Equal(50, PreferencesManager.GetSunlight());
+		Assert.DoesNotContain("open URL", play.output.ToString());
+		play.NoErrors();
+	}
+
+	[Fact]
+	public void ReviewYesGivesItsSunlightOpensTheStorePageAndNoChapterAsksAgain()
+	{
+		MainMenu();
+		play.Click("OK");
+		Chapter(1);
+		Assert.Null(Dialog());
+		Chapter(3);
+		Then(() => play.Click("Yes"), "open URL market://details?id=com.example.tentacle");
+		play.player.Wait(0.5f);
+		Assert.Null(Dialog());
+		Assert.Equal(100, PreferencesManager.GetSunlight());
+		Chapter(4);
+		Assert.Null(Dialog());
 		play.NoErrors();
 	}
 }
