@@ -92,7 +92,8 @@ public class Player
 		if (c is GUIText) return ((GUIText)c).enabled && ((GUIText)c).text != "" ? Quote(((GUIText)c).text) : null;
 		if (c is TextMesh) return ((TextMesh)c).text != "" ? Quote(((TextMesh)c).text) : null;
 		if (c is tk2dTextMesh) return ((tk2dTextMesh)c).text != "" ? Quote(((tk2dTextMesh)c).text) : null;
-		if (c is tk2dSprite) return "<" + ((tk2dSprite)c).GetCurrentSpriteDef().name + ">";
+		// A sprite scaled to nothing (a tentacle not sent out) is not drawn.
+		if (c is tk2dSprite) return Mathf.Abs(c.transform.lossyScale.x) < 0.0001f ? null : "<" + ((tk2dSprite)c).GetCurrentSpriteDef().name + ">";
 		return null;
 	}
 

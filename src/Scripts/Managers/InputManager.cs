@@ -21,6 +21,9 @@ public class InputManager : MonoBehaviour {
 		Vector3 pos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
 		
 		if(Input.GetMouseButtonDown(0)){
+			if(isButtonTouched(Input.mousePosition)){
+				return;
+			}
 			overObj = getTouchedObj(pos);
 			downObj = overObj != null ? overObj : receiver;
 			sendMessage(downObj, "jyOnMouseDown", pos);
@@ -39,6 +42,16 @@ public class InputManager : MonoBehaviour {
 			downObj = null;
 			overObj = null;
 		}
+	}
+	
+	//버튼과 아이템 위의 터치는 보드로 보내지 않는다
+	private bool isButtonTouched(Vector3 mousePos){
+		foreach(GUIElement element in (GUIElement[])FindSceneObjectsOfType(typeof(GUIElement))){
+			if(element.enabled && element.HitTest(mousePos) && (element.GetComponent<TouchButton>() != null || element.GetComponent<Item>() != null)){
+				return true;
+			}
+		}
+		return false;
 	}
 	
 	private GameObject getTouchedObj(Vector3 pos){

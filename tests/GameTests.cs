@@ -1,0 +1,274 @@
+// Jobs 5-8: play a level (link, flow, capture, supply, cut), the enemy AI, winning and losing, pause; and the rules they rest on.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class GameTests
+{
+	readonly Play play = new Play();
+
+	// Does the action, then lets time pass until the output printed after it holds the text.
+	void Then(Action action, string text, float seconds = 10f)
+	{
+		int mark = play.output.ToString().Length;
+		action();
+		for (float t = 0f; t < seconds; t += Engine.frameTime) {
+			if (play.output.ToString().IndexOf(text, mark, StringComparison.Ordinal) >= 0) return;
+			Engine.Frame();
+		}
+		Assert.Fail("never saw \"" + text + "\" after the action in:\n" + play.output);
+	}
+
+	// Starts a level as level selection and the loading scene do (the menus' own path is Job5's first test), past its count-down.
+	void Level(int chapter, int level)
+	{
+		play.player.Start();
+		WindowManager wm = play.Find("WindowManager").GetComponent<WindowManager>();
+		WindowData selection = new WindowData("LevelSelection");
+		selection.Add("iChapterIndex", chapter);
+		wm.Push(selection);
+		wm.LoadLevel(new LevelData(LevelData.GetLevelSigniture(chapter, level), chapter, level).LoadLevel());
+		play.Until("scene Game_Type_01");
+		play.player.Wait(3f);
+	}
+
+	// What the screen shows for a thing at a point: `Chlory (180, 370) "30"` gives "30"; null when it is not there.
+	string At(string name, int x, int y)
+	{
+		string line = play.Screen().Split('\n').FirstOrDefault(l => l.StartsWith(name + " (" + x + ", " + y + ")"));
+		return line == null ? null : line.Substring(line.IndexOf(')') + 2).Trim('"');
+	}
+
+	int Seed(string name, int x, int y) { return int.Parse(At(name, x, y)); }
+
+	// Level 1-1: Chlory cells at (180, 370) and (180, 170), neutral cells at (480, 370) taking 3 seeds and (730, 170) taking 5.
+	[Fact]
+	public void Job5_FromTheMenusACountDownThenADragLinksAndSeedsCaptureANeutralCell()
+	{
+		play.StartAt("MainMenu");
+		play.player.Wait(0.5f);
+		play.Click("OK");
+		Then(() => play.Click("Play"), "scene ChapterSelection");
+		play.player.Wait(1f);
+		Then(() => play.Click("Chapter1"), "scene LevelSelection");
+		play.player.Wait(0.5f);
+		Then(() => play.Click("Level01"), "scene Story");
+		Then(() => play.player.Click(480f, 320f), "scene Game_Type_01");
+		Assert.Equal("1-1 First Light", At("Title", 480, 384));
+		Assert.Equal("3", At("Neutral", 480, 370));
+		play.player.Drag(180f, 370f, 480f, 370f);
+		Assert.Equal("30", At("Chlory", 180, 370));	// the count-down holds the board
+
+		play.player.Wait(1.6f);
+		Assert.Equal("Start!", At("Start", 480, 320));
+		play.player.Wait(0.8f);
+		play.player.Drag(180f, 370f, 480f, 370f);
+		play.player.Wait(1.5f);
+		Assert.True(Seed("Chlory", 180, 370) < 30);	// the tentacle took its seeds
+		Assert.Contains("<core_chlory>", play.Screen());
+		play.player.Wait(4f);
+		Assert.Equal("Chlory", play.Screen().Split('\n').First(l => l.Contains("(480, 370) \"")).Split(' ')[0]);
+		Assert.Null(At("Neutral", 480, 370));
+		play.NoErrors();
+	}
+
+	[Fact]
+	public void Job5_ADragBetweenOwnCellsSuppliesAndASwipeCutsTheTentacle()
+	{
+		Level(1, 1);
+		play.player.Drag(180f, 170f, 180f, 370f);
+		play.player.Wait(3f);
+		Assert.True(Seed("Chlory", 180, 370) > 30);
+		int lower = Seed("Chlory", 180, 170);
+		Assert.True(lower < 10);
+
+		ActiveCell from = Engine.AllObjects().Select(g => g.GetComponent<ActiveCell>()).First(c => c != null && c.transform.position.y < -1f);
+		Assert.Contains(from.tentaclerList, t => t.state == Tentacler.State.LINKED);
+		play.player.Drag(120f, 280f, 240f, 260f);
+		play.player.Wait(0.1f);
+		Assert.Contains("<cutting>", play.Screen());
+		play.player.Wait(2f);
+		Assert.All(from.tentaclerList, t => Assert.Equal(Tentacler.State.NONE, t.state));
+		Assert.DoesNotContain("<core_chlory>", play.Screen());
+		play.NoErrors();
+	}
+
+	[Fact]
+	public void Job6_EachEnemyAILinksByItself()
+	{
+		HashSet<string> linked = new HashSet<string>();
+		foreach (int level in new[] { 2, 3, 4 }) {
+			Level(1, level);
+			for (int i = 0; i < 240; i++) {
+				Engine.Frame();
+				foreach (CellAI ai in UnityEngine.Object.FindObjectsOfType(typeof(CellAI)))
+					if (ai.ai != null && ai.GetComponent<ActiveCell>().tentaclerList.Any(t => t.state != Tentacler.State.NONE)) linked.Add(ai.ai.GetType().Name);
+			}
+			Assert.Contains("<tentacle_", play.Screen());
+			play.NoErrors();
+		}
+		Assert.Equal(new[] { "AI_Fatty_01", "AI_Nuclia_01", "AI_Peepee_01", "AI_Peepee_02", "AI_Peepee_s", "AI_Raddy_01", "AI_Raddy_02" },
+			linked.OrderBy(n => n).ToArray());
+	}
+
+	[Fact]
+	public void Job7_WinningShowsTimeAndStarsSavesThemOpensTheNextLevelAndTheBestTime()
+	{
+		Level(1, 1);
+		play.player.Drag(180f, 370f, 480f, 370f);
+		play.player.Wait(8f);
+		Assert.Equal("Stage Clear", At("StageClearText", 480, 480));
+		string time = At("ClearTime", 480, 288);
+		Assert.Matches(@"^00:0\d\.\d\d$", time);
+		Assert.Equal(3, play.Screen().Split('\n').Count(l => l.StartsWith("Star") && l.EndsWith("[star_open]")));
+		Assert.Equal(3, PreferencesManager.GetLevelScore("c1_1"));
+		Assert.Equal(0, PreferencesManager.GetLevelScore("c1_2"));
+
+		Then(() => play.Click("Replay"), "scene Game_Type_01");
+		play.player.Wait(0.5f);
+		Assert.Equal(time, At("BestTime", 480, 576));
+		Assert.Null(play.Line("StageClearText"));
+
+		play.player.Wait(3f);
+		play.Click("Button_Pause");
+		play.player.Wait(0.5f);
+		Then(() => play.Click("Menu"), "scene LevelSelection");
+		play.player.Wait(0.5f);
+		Assert.Equal("2", At("Label02", 326, 448));
+		Assert.Equal("3", At("StarScore", 864, 576));
+		play.NoErrors();
+	}
+
+	// Level 1-3: the enemy takes the lone Chlory cell.
+	[Fact]
+	public void Job7_LosingEveryOwnCellShowsStageFailedAndReplayRestarts()
+	{
+		Level(1, 3);
+		for (int i = 0; i < 30 && play.Line("StageFailedText") == null; i++) play.player.Wait(1f);
+		Assert.Equal("Stage Failed", At("StageFailedText", 480, 416));
+		Assert.Null(play.Line("Chlory"));
+		play.player.Home();
+		Assert.Null(play.Line("Continue"));	// no pause menu over the popup
+		Then(() => play.Click("Replay"), "scene Game_Type_01");
+		play.player.Wait(0.5f);
+		Assert.Equal("30", At("Chlory", 100, 320));
+		play.NoErrors();
+	}
+
+	[Fact]
+	public void Job8_PauseStopsBoardTimerAndAIContinueResumesHomeShowsPauseReplayRestarts()
+	{
+		Level(1, 2);
+		play.player.Wait(1f);
+		play.Click("Button_Pause");
+		play.player.Wait(0.5f);
+		Assert.Equal("1-2", At("LevelName", 480, 499));
+		string paused = play.Screen();
+		play.player.Wait(3f);
+		Assert.Equal(paused, play.Screen());
+
+		play.Click("Continue");
+		play.player.Wait(1f);
+		Assert.Null(play.Line("Continue"));
+		Assert.NotEqual(paused.Split('\n').First(l => l.StartsWith("Time")), play.Line("Time"));
+		Assert.NotNull(play.Line("Button_Pause"));
+
+		play.player.Home();
+		play.player.Wait(0.5f);
+		Assert.NotNull(play.Line("Continue"));
+		string time = play.Line("Time");
+		play.player.Wait(1f);
+		Assert.Equal(time, play.Line("Time"));
+		Then(() => play.Click("Replay"), "scene Game_Type_01");
+		play.player.Wait(0.5f);
+		Assert.Equal("00:00.00", At("Time", 480, 608));
+		play.NoErrors();
+	}
+
+	// ---- the rules the jobs rest on ----
+
+	[Fact]
+	public void LevelDataReadsAMapAndAMissingMapGivesNoLevel()
+	{
+		LevelData data = new LevelData("c1_4", 1, 4);
+		WindowData window = data.LoadLevel();
+		Assert.Equal("Game_Type_01", window.level);
+		Assert.Same(data, window.GetValue("LevelData"));
+		Assert.Equal(4, window.GetValue("iLevelIndex"));
+		Assert.Equal("title_1_4", data.title);
+		Assert.Equal("loading_tip_nuclia", data.loadingText01);
+		Assert.Equal(new[] { new Vector2(3f, 90f), new Vector2(2f, 180f) }, data.scoreGapList);
+		CellData nuclia = data.cellDataList.Single(c => c.character == CellBase.Character.NUCLIA);
+		Assert.Equal("nuclia_01", nuclia.ai);
+		Assert.Equal(6f, nuclia.eventInterval);
+		Assert.Equal(-1f, data.cellDataList[0].eventInterval);
+
+		LevelData walls = new LevelData("c1_5", 1, 5);
+		Assert.NotNull(walls.LoadLevel());
+		Assert.Equal(new[] { null, null, (Movement.Type?)Movement.Type.LATCH, Movement.Type.BREAK },
+			walls.wallDataList.Select(w => w.movementData == null ? (Movement.Type?)null : w.movementData.type));
+		Assert.Equal(45f, walls.wallDataList[1].ang.z);
+		Assert.Equal(3, walls.switchDataList.Count);
+		Assert.Equal(6f, walls.tutorialDataList[0].disappearDelay);
+
+		Assert.Null(new LevelData("c1_20", 1, 20).LoadLevel());
+	}
+
+	[Fact]
+	public void StageClearCountsStarsFromTheScoreGapsKeepsTheBestTimeAndOpensTheNextChapter()
+	{
+		List<Vector2> gaps = new List<Vector2> { new Vector2(3f, 30f), new Vector2(2f, 60f) };
+		GameObject popup = new GameObject("StageClear", typeof(GUIText), typeof(StageClear));
+		StageClear clear = popup.GetComponent<StageClear>();
+		clear.timeText = popup.guiText;
+		clear.stars = new ClearStar[0];
+
+		popup.SendMessage("ShowContents", new object[] { 4500, null, 0, 0, 1, 20, gaps });
+		Assert.Equal("00:45.00", clear.timeText.text);
+		Assert.Equal(2, PreferencesManager.GetLevelScore("c1_20"));
+		Assert.Equal(0, PreferencesManager.GetLevelScore("c2_1"));
+		popup.SendMessage("ShowContents", new object[] { 9000, null, 0, 0, 1, 20, gaps });
+		Assert.Equal(4500, PreferencesManager.GetBestTime("c1_20"));
+		Assert.Equal(2, PreferencesManager.GetLevelScore("c1_20"));
+		popup.SendMessage("ShowContents", new object[] { 2000, null, 0, 0, 1, 20, gaps });
+		Assert.Equal(2000, PreferencesManager.GetBestTime("c1_20"));
+		Assert.Equal(3, PreferencesManager.GetLevelScore("c1_20"));
+	}
+
+	[Fact]
+	public void OnlyLevel1_1IsOpenAtFirstAndNoBestTime()
+	{
+		Assert.Equal(0, PreferencesManager.GetLevelScore("c1_1"));
+		Assert.Equal(-1, PreferencesManager.GetLevelScore("c1_2"));
+		Assert.Equal(-1, PreferencesManager.GetLevelScore("c2_1"));
+		Assert.Equal(-1, PreferencesManager.GetBestTime("c1_1"));
+	}
+
+	[Fact]
+	public void CharacterLevelsAndTentacleCountsFollowTheLevelGaps()
+	{
+		CharacterBasedInformation info = new CharacterBasedInformation();
+		info.levelGaps = new CharacterBasedInformation.LevelGap[] {
+			new CharacterBasedInformation.LevelGap { level = 1, numberOfTentacler = 1, underSeed = 0, upperSeed = 9 },
+			new CharacterBasedInformation.LevelGap { level = 2, numberOfTentacler = 2, underSeed = 10, upperSeed = 29 },
+			new CharacterBasedInformation.LevelGap { level = 3, numberOfTentacler = 3, underSeed = 30, upperSeed = 999 } };
+		Assert.Equal(new[] { 1, 1, 2, 2, 3 }, new[] { 0, 9, 10, 29, 30 }.Select(info.getLevel));
+		Assert.Equal(1, info.getLevel(-5));
+		Assert.Equal(new[] { 1, 2, 3, 0 }, new[] { 1, 2, 3, 4 }.Select(info.getMaxTentaclerOfLevel));
+		Assert.Equal(3, info.getMaxTentaclerOfSeed(45));
+		Assert.True(info.GetTransferRate(1, 60) < info.GetTransferRate(1, 10));
+		Assert.True(info.GetSeedUpRate(1, 10, 0) < info.GetSeedUpRate(1, 10, 3));
+	}
+
+	[Fact]
+	public void MovePathGoesFromOriginToDestinationAndBackWithinItsDuration()
+	{
+		MovePath path = new MovePath(new Vector2(0f, 0f), new Vector2(2f, -4f), 2f, 0f);
+		Assert.Equal(new Vector2(1f, -2f), path.GetPosition(1f, false));
+		Assert.Equal(new Vector2(2f, -4f), path.GetPosition(5f, false));
+		Assert.Equal(new Vector2(1.5f, -3f), path.GetPosition(0.5f, true));
+		Assert.Equal(new Vector2(0f, 0f), path.GetPosition(3f, true));
+	}
+}
