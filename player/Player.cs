@@ -87,7 +87,9 @@ public class Player
 	{
 		if (c is GUITexture) {
 			GUITexture t = (GUITexture)c;
-			return !t.enabled || t.color.a <= 0f || t.texture == null ? null : "[" + t.texture.name + "]";
+			if (!t.enabled || t.color.a <= 0f || t.texture == null) return null;
+			bool tinted = t.color.r != 0.5f || t.color.g != 0.5f || t.color.b != 0.5f;
+			return "[" + t.texture.name + "]" + (tinted ? " tinted " + new Vector3(t.color.r, t.color.g, t.color.b) : "");
 		}
 		if (c is GUIText) return ((GUIText)c).enabled && ((GUIText)c).text != "" ? Quote(((GUIText)c).text) : null;
 		if (c is TextMesh) return ((TextMesh)c).text != "" ? Quote(((TextMesh)c).text) : null;

@@ -21,28 +21,6 @@ public class GameTests
 		Assert.Fail("never saw \"" + text + "\" after the action in:\n" + play.output);
 	}
 
-	// Starts a level as level selection and the loading scene do (the menus' own path is Job5's first test), past its count-down.
-	void Level(int chapter, int level)
-	{
-		play.player.Start();
-		WindowManager wm = play.Find("WindowManager").GetComponent<WindowManager>();
-		WindowData selection = new WindowData("LevelSelection");
-		selection.Add("iChapterIndex", chapter);
-		wm.Push(selection);
-		wm.LoadLevel(new LevelData(LevelData.GetLevelSigniture(chapter, level), chapter, level).LoadLevel());
-		play.Until("scene Game_Type_01");
-		play.player.Wait(3f);
-	}
-
-	// What the screen shows for a thing at a point: `Chlory (180, 370) "30"` gives "30"; null when it is not there.
-	string At(string name, int x, int y)
-	{
-		string line = play.Screen().Split('\n').FirstOrDefault(l => l.StartsWith(name + " (" + x + ", " + y + ")"));
-		return line == null ? null : line.Substring(line.IndexOf(')') + 2).Trim('"');
-	}
-
-	int Seed(string name, int x, int y) { return int.Parse(At(name, x, y)); }
-
 	// Level 1-1: Chlory cells at (180, 370) and (180, 170), neutral cells at (480, 370) taking 3 seeds and (730, 170) taking 5.
 	[Fact]
 	public void Job5_FromTheMenusACountDownThenADragLinksAndSeedsCaptureANeutralCell()
@@ -56,32 +34,32 @@ public class GameTests
 		play.player.Wait(0.5f);
 		Then(() => play.Click("Level01"), "scene Story");
 		Then(() => play.player.Click(480f, 320f), "scene Game_Type_01");
-		Assert.Equal("1-1 First Light", At("Title", 480, 384));
-		Assert.Equal("3", At("Neutral", 480, 370));
+		Assert.Equal("1-1 First Light", play.At("Title", 480, 384));
+		Assert.Equal("3", play.At("Neutral", 480, 370));
 		play.player.Drag(180f, 370f, 480f, 370f);
-		Assert.Equal("30", At("Chlory", 180, 370));	// the count-down holds the board
+		Assert.Equal("30", play.At("Chlory", 180, 370));	// the count-down holds the board
 
 		play.player.Wait(1.6f);
-		Assert.Equal("Start!", At("Start", 480, 320));
+		Assert.Equal("Start!", play.At("Start", 480, 320));
 		play.player.Wait(0.8f);
 		play.player.Drag(180f, 370f, 480f, 370f);
 		play.player.Wait(1.5f);
-		Assert.True(Seed("Chlory", 180, 370) < 30);	// the tentacle took its seeds
+		Assert.True(play.Seed("Chlory", 180, 370) < 30);	// the tentacle took its seeds
 		Assert.Contains("<core_chlory>", play.Screen());
 		play.player.Wait(4f);
 		Assert.Equal("Chlory", play.Screen().Split('\n').First(l => l.Contains("(480, 370) \"")).Split(' ')[0]);
-		Assert.Null(At("Neutral", 480, 370));
+		Assert.Null(play.At("Neutral", 480, 370));
 		play.NoErrors();
 	}
 
 	[Fact]
 	public void Job5_ADragBetweenOwnCellsSuppliesAndASwipeCutsTheTentacle()
 	{
-		Level(1, 1);
+		play.Level(1, 1);
 		play.player.Drag(180f, 170f, 180f, 370f);
 		play.player.Wait(3f);
-		Assert.True(Seed("Chlory", 180, 370) > 30);
-		int lower = Seed("Chlory", 180, 170);
+		Assert.True(play.Seed("Chlory", 180, 370) > 30);
+		int lower = play.Seed("Chlory", 180, 170);
 		Assert.True(lower < 10);
 
 		ActiveCell from = Engine.AllObjects().Select(g => g.GetComponent<ActiveCell>()).First(c => c != null && c.transform.position.y < -1f);
@@ -100,7 +78,7 @@ public class GameTests
 	{
 		HashSet<string> linked = new HashSet<string>();
 		foreach (int level in new[] { 2, 3, 4 }) {
-			Level(1, level);
+			play.Level(1, level);
 			for (int i = 0; i < 240; i++) {
 				Engine.Frame();
 				foreach (CellAI ai in UnityEngine.Object.FindObjectsOfType(typeof(CellAI)))
@@ -116,11 +94,11 @@ public class GameTests
 	[Fact]
 	public void Job7_WinningShowsTimeAndStarsSavesThemOpensTheNextLevelAndTheBestTime()
 	{
-		Level(1, 1);
+		play.Level(1, 1);
 		play.player.Drag(180f, 370f, 480f, 370f);
 		play.player.Wait(8f);
-		Assert.Equal("Stage Clear", At("StageClearText", 480, 480));
-		string time = At("ClearTime", 480, 288);
+		Assert.Equal("Stage Clear", play.At("StageClearText", 480, 480));
+		string time = play.At("ClearTime", 480, 288);
 		Assert.Matches(@"^00:0\d\.\d\d$", time);
 		Assert.Equal(3, play.Screen().Split('\n').Count(l => l.StartsWith("Star") && l.EndsWith("[star_open]")));
 		Assert.Equal(3, PreferencesManager.GetLevelScore("c1_1"));
@@ -128,7 +106,7 @@ public class GameTests
 
 		Then(() => play.Click("Replay"), "scene Game_Type_01");
 		play.player.Wait(0.5f);
-		Assert.Equal(time, At("BestTime", 480, 576));
+		Assert.Equal(time, play.At("BestTime", 480, 576));
 		Assert.Null(play.Line("StageClearText"));
 
 		play.player.Wait(3f);
@@ -136,8 +114,8 @@ public class GameTests
 		play.player.Wait(0.5f);
 		Then(() => play.Click("Menu"), "scene LevelSelection");
 		play.player.Wait(0.5f);
-		Assert.Equal("2", At("Label02", 326, 448));
-		Assert.Equal("3", At("StarScore", 864, 576));
+		Assert.Equal("2", play.At("Label02", 326, 448));
+		Assert.Equal("3", play.At("StarScore", 864, 576));
 		play.NoErrors();
 	}
 
@@ -145,26 +123,26 @@ public class GameTests
 	[Fact]
 	public void Job7_LosingEveryOwnCellShowsStageFailedAndReplayRestarts()
 	{
-		Level(1, 3);
+		play.Level(1, 3);
 		for (int i = 0; i < 30 && play.Line("StageFailedText") == null; i++) play.player.Wait(1f);
-		Assert.Equal("Stage Failed", At("StageFailedText", 480, 416));
+		Assert.Equal("Stage Failed", play.At("StageFailedText", 480, 416));
 		Assert.Null(play.Line("Chlory"));
 		play.player.Home();
 		Assert.Null(play.Line("Continue"));	// no pause menu over the popup
 		Then(() => play.Click("Replay"), "scene Game_Type_01");
 		play.player.Wait(0.5f);
-		Assert.Equal("30", At("Chlory", 100, 320));
+		Assert.Equal("30", play.At("Chlory", 100, 320));
 		play.NoErrors();
 	}
 
 	[Fact]
 	public void Job8_PauseStopsBoardTimerAndAIContinueResumesHomeShowsPauseReplayRestarts()
 	{
-		Level(1, 2);
+		play.Level(1, 2);
 		play.player.Wait(1f);
 		play.Click("Button_Pause");
 		play.player.Wait(0.5f);
-		Assert.Equal("1-2", At("LevelName", 480, 499));
+		Assert.Equal("1-2", play.At("LevelName", 480, 499));
 		string paused = play.Screen();
 		play.player.Wait(3f);
 		Assert.Equal(paused, play.Screen());
@@ -183,7 +161,7 @@ public class GameTests
 		Assert.Equal(time, play.Line("Time"));
 		Then(() => play.Click("Replay"), "scene Game_Type_01");
 		play.player.Wait(0.5f);
-		Assert.Equal("00:00.00", At("Time", 480, 608));
+		Assert.Equal("00:00.00", play.At("Time", 480, 608));
 		play.NoErrors();
 	}
 

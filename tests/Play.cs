@@ -39,6 +39,28 @@ public class Play
 		Assert.Fail("never saw \"" + text + "\" in:\n" + output);
 	}
 
+	// Starts a level as level selection and the loading scene do (the menus' own path is GameTests' first test), past its count-down.
+	public void Level(int chapter, int level)
+	{
+		player.Start();
+		WindowManager wm = Find("WindowManager").GetComponent<WindowManager>();
+		WindowData selection = new WindowData("LevelSelection");
+		selection.Add("iChapterIndex", chapter);
+		wm.Push(selection);
+		wm.LoadLevel(new LevelData(LevelData.GetLevelSigniture(chapter, level), chapter, level).LoadLevel());
+		Until("scene Game_Type_01");
+		player.Wait(3f);
+	}
+
+	// What the screen shows for a thing at a point: `Chlory (180, 370) "30"` gives "30"; null when it is not there.
+	public string At(string name, int x, int y)
+	{
+		string line = Screen().Split('\n').FirstOrDefault(l => l.StartsWith(name + " (" + x + ", " + y + ")"));
+		return line == null ? null : line.Substring(line.IndexOf(')') + 2).Trim('"');
+	}
+
+	public int Seed(string name, int x, int y) { return int.Parse(At(name, x, y)); }
+
 	public string Screen() { return player.Show(); }
 
 	// The line of the screen that shows the named object.

@@ -28,7 +28,7 @@ namespace UnityEngine
 		static readonly List<Object> destroyQueue = new List<Object>();
 		static string pendingLevel;
 		static int building;
-		static GameObject mouseTarget;
+		static GameObject[] mouseTargets = new GameObject[2];
 		internal static string loadedLevelName = "";
 		internal static int loadedLevel;
 
@@ -52,7 +52,7 @@ namespace UnityEngine
 		{
 			foreach (GameObject g in objects.ToList()) DestroyNow(g);
 			objects.Clear(); routines.Clear(); invocations.Clear(); delayed.Clear(); destroyQueue.Clear();
-			exceptions.Clear(); pendingLevel = null; mouseTarget = null; quitRequested = false;
+			exceptions.Clear(); pendingLevel = null; mouseTargets = new GameObject[2]; quitRequested = false;
 			Time.time = 0f; Time.frameCount = 0;
 			Input.Reset();
 			Resources.Clear();
@@ -216,7 +216,7 @@ namespace UnityEngine
 			if (g.transform.parentTransform != null) g.transform.parentTransform.children.Remove(g.transform);
 			routines.RemoveAll(r => r.owner.destroyed);
 			invocations.RemoveAll(i => i.owner.destroyed);
-			if (mouseTarget != null && mouseTarget.destroyed) mouseTarget = null;
+			for (int i = 0; i < 2; i++) if (mouseTargets[i] != null && mouseTargets[i].destroyed) mouseTargets[i] = null;
 		}
 
 		internal static void DontDestroyOnLoad(Object target)
@@ -383,28 +383,35 @@ namespace UnityEngine
 			}
 		}
 
-		// ---- Unity's own mouse messages: OnMouseDown, OnMouseDrag, OnMouseUp to what is under the pointer ----
+		// ---- Unity's own mouse messages: OnMouseDown, OnMouseDrag, OnMouseUp to what is under the pointer; as Unity's
+		// SendMouseEvents, the GUI element hit and the collider hit each get them ----
 		static void MouseEvents()
 		{
-			if (Input.GetMouseButtonDown(0)) {
-				mouseTarget = Pick(Input.mousePosition);
-				if (mouseTarget != null) mouseTarget.SendMessage("OnMouseDown", SendMessageOptions.DontRequireReceiver);
-			} else if (Input.GetMouseButton(0) && mouseTarget != null)
-				mouseTarget.SendMessage("OnMouseDrag", SendMessageOptions.DontRequireReceiver);
-			if (Input.GetMouseButtonUp(0) && mouseTarget != null) {
-				GameObject target = mouseTarget;
-				mouseTarget = null;
-				target.SendMessage("OnMouseUp", SendMessageOptions.DontRequireReceiver);
-				if (Pick(Input.mousePosition) == target) target.SendMessage("OnMouseUpAsButton", SendMessageOptions.DontRequireReceiver);
+			for (int i = 0; i < 2; i++) {
+				if (Input.GetMouseButtonDown(0)) {
+					mouseTargets[i] = Hit(Input.mousePosition, i == 0);
+					if (mouseTargets[i] != null) mouseTargets[i].SendMessage("OnMouseDown", SendMessageOptions.DontRequireReceiver);
+				} else if (Input.GetMouseButton(0) && mouseTargets[i] != null)
+					mouseTargets[i].SendMessage("OnMouseDrag", SendMessageOptions.DontRequireReceiver);
+				if (Input.GetMouseButtonUp(0) && mouseTargets[i] != null) {
+					GameObject target = mouseTargets[i];
+					mouseTargets[i] = null;
+					target.SendMessage("OnMouseUp", SendMessageOptions.DontRequireReceiver);
+					if (Hit(Input.mousePosition, i == 0) == target) target.SendMessage("OnMouseUpAsButton", SendMessageOptions.DontRequireReceiver);
+				}
 			}
 		}
 
 		// The GUI element (highest z first) or else the collider under a screen point, as Unity's GUILayer and mouse raycast find it.
-		public static GameObject Pick(Vector3 screen)
+		public static GameObject Pick(Vector3 screen) { return Hit(screen, true) ?? Hit(screen, false); }
+
+		static GameObject Hit(Vector3 screen, bool gui)
 		{
-			GUIElement gui = SceneObjects().SelectMany(g => g.components.OfType<GUIElement>())
-				.Where(e => e.enabled && e.gameObject.layer != 2 && e.HitTest(screen)).OrderByDescending(e => e.transform.position.z).FirstOrDefault();
-			if (gui != null) return gui.gameObject;
+			if (gui) {
+				GUIElement element = SceneObjects().SelectMany(g => g.components.OfType<GUIElement>())
+					.Where(e => e.enabled && e.gameObject.layer != 2 && e.HitTest(screen)).OrderByDescending(e => e.transform.position.z).FirstOrDefault();
+				return element == null ? null : element.gameObject;
+			}
 			foreach (Camera cam in Camera.allCameras.OrderByDescending(c => c.depth)) {
 				RaycastHit hit;
 				if (Physics.Raycast(cam.ScreenPointToRay(screen), out hit, Mathf.Infinity, cam.cullingMask)) return hit.collider.gameObject;

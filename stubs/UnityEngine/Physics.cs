@@ -182,13 +182,15 @@ namespace UnityEngine
 		internal static void Step()
 		{
 			List<Collider> all = Colliders();
+			List<Rigidbody> bodies = all.Select(c => c.attachedRigidbody).ToList();
+			List<Vector2[]> boxes = all.Select(Box).ToList();
 			HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
 			for (int i = 0; i < all.Count; i++)
 				for (int j = i + 1; j < all.Count; j++) {
 					Collider a = all[i], b = all[j];
-					if (a.attachedRigidbody == null && b.attachedRigidbody == null) continue;
-					if (a.attachedRigidbody != null && a.attachedRigidbody == b.attachedRigidbody) continue;
-					if (!Overlap(a, b)) continue;
+					if ((object)bodies[i] == null && (object)bodies[j] == null) continue;
+					if ((object)bodies[i] == (object)bodies[j]) continue;
+					if (!Overlap(boxes[i], boxes[j])) continue;
 					now.Add((a, b));
 					if (touching.Contains((a, b))) continue;
 					Vector3 point = Contact(a, b);
@@ -207,11 +209,16 @@ namespace UnityEngine
 			self.gameObject.SendMessage(message, collision, SendMessageOptions.DontRequireReceiver);
 		}
 
-		static bool Overlap(Collider a, Collider b)
+		static Vector2[] Box(Collider c)
 		{
-			Vector2 ca, ax, ay, cb, bx, by;
-			a.Box2D(out ca, out ax, out ay);
-			b.Box2D(out cb, out bx, out by);
+			Vector2 center, ax, ay;
+			c.Box2D(out center, out ax, out ay);
+			return new[] { center, ax, ay };
+		}
+
+		static bool Overlap(Vector2[] a, Vector2[] b)
+		{
+			Vector2 ca = a[0], ax = a[1], ay = a[2], cb = b[0], bx = b[1], by = b[2];
 			foreach (Vector2 axis in new[] { ax, ay, bx, by }) {
 				if (axis.sqrMagnitude < 1e-12f) continue;
 				Vector2 n = axis.normalized;

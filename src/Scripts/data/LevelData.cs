@@ -18,6 +18,7 @@ public class LevelData {
 	public List<WallData>				wallDataList			= new List<WallData>();
 	public List<SwitchData>				switchDataList			= new List<SwitchData>();
 	public List<TutorialData>			tutorialDataList		= new List<TutorialData>();
+	public List<GunData>				gunDataList				= new List<GunData>();
 	public string						viewSize				= string.Empty;
 	public Vector2						defaultAIDelay			= Vector2.zero;
 	public string						title					= string.Empty;
@@ -52,6 +53,7 @@ public class LevelData {
 			loadWallData(xmlRoot);
 			loadSwitchData(xmlRoot);
 			loadTutorialData(xmlRoot);
+			loadGunData(xmlRoot);
 			
 			return true;
 		}
@@ -195,6 +197,14 @@ public class LevelData {
 		foreach (XmlElement xNode in xmlRoot) {
 			if (xNode.Name.Equals("Switch")) {
 				switchDataList.Add (getSwitchData (xNode));
+			}
+		}
+	}
+
+	private void loadGunData(XmlElement xmlRoot) {
+		foreach (XmlElement xNode in xmlRoot) {
+			if (xNode.Name.Equals("Gun")) {
+				gunDataList.Add (getGunData (xNode));
 			}
 		}
 	}

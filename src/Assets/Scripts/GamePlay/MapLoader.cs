@@ -18,6 +18,7 @@ public class MapLoader : MonoBehaviour
 	public GameObject wallPrefab;
 	public GameObject switchPrefab;
 	public GameObject tutorialPrefab;
+	public GameObject gunPrefab;
 	
 	public int chapterIndex;
 	public int levelIndex;
@@ -40,6 +41,7 @@ public class MapLoader : MonoBehaviour
 		locateWalls();
 		locateSwitchs();
 		locateTutorials();
+		locateGuns();
 	}
 	
 	private void ResizeView(string viewStr){
@@ -73,6 +75,12 @@ public class MapLoader : MonoBehaviour
 	private void locateSwitchs(){
 		foreach(SwitchData switchData in levelData.switchDataList){
 			locateSwitch(switchData);
+		}
+	}
+	
+	private void locateGuns(){
+		foreach(GunData gunData in levelData.gunDataList){
+			locateGun(gunData);
 		}
 	}
 	
@@ -226,6 +234,22 @@ public class MapLoader : MonoBehaviour
 			sprite.spriteId = sprite.GetSpriteIdByName("wall_" + wallData.wallType);
 			
 			loacateMovement(wallObj, wallData.movementData);
+		}
+	}
+	
+	private void locateGun(GunData gunData){
+		if(gunPrefab != null){
+			GameObject gunObj = (GameObject)Instantiate(gunPrefab, Vector3.zero, Quaternion.identity);
+			gunObj.transform.parent = board.transform;
+			gunObj.transform.localPosition = new Vector3(gunData.pos.x, gunData.pos.y, 0f);
+			gunObj.transform.localRotation = Quaternion.Euler(gunData.ang);
+			
+			Gun gun = gunObj.GetComponent<Gun>();
+			gun.delay = gunData.delay;
+			gun.count = gunData.count;
+			gun.ang = gunData.ang;
+			
+			loacateMovement(gunObj, gunData.movementData);
 		}
 	}
 	
