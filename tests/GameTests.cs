@@ -9,18 +9,6 @@ public class GameTests
 {
 	readonly Play play = new Play();
 
-	// Does the action, then lets time pass until the output printed after it holds the text.
-	void Then(Action action, string text, float seconds = 10f)
-	{
-		int mark = play.output.ToString().Length;
-		action();
-		for (float t = 0f; t < seconds; t += Engine.frameTime) {
-			if (play.output.ToString().IndexOf(text, mark, StringComparison.Ordinal) >= 0) return;
-			Engine.Frame();
-		}
-		Assert.Fail("never saw \"" + text + "\" after the action in:\n" + play.output);
-	}
-
 	// Level 1-1: Chlory cells at (180, 370) and (180, 170), neutral cells at (480, 370) taking 3 seeds and (730, 170) taking 5.
 	[Fact]
 	public void Job5_FromTheMenusACountDownThenADragLinksAndSeedsCaptureANeutralCell()
@@ -28,12 +16,12 @@ public class GameTests
 		play.StartAt("MainMenu");
 		play.player.Wait(0.5f);
 		play.Click("OK");
-		Then(() => play.Click("Play"), "scene ChapterSelection");
+		play.Then(() => play.Click("Play"), "scene ChapterSelection");
 		play.player.Wait(1f);
-		Then(() => play.Click("Chapter1"), "scene LevelSelection");
+		play.Then(() => play.Click("Chapter1"), "scene LevelSelection");
 		play.player.Wait(0.5f);
-		Then(() => play.Click("Level01"), "scene Story");
-		Then(() => play.player.Click(480f, 320f), "scene Game_Type_01");
+		play.Then(() => play.Click("Level01"), "scene Story");
+		play.Then(() => play.player.Click(480f, 320f), "scene Game_Type_01");
 		Assert.Equal("1-1 First Light", play.At("Title", 480, 384));
 		Assert.Equal("3", play.At("Neutral", 480, 370));
 		play.player.Drag(180f, 370f, 480f, 370f);
@@ -104,7 +92,7 @@ public class GameTests
 		Assert.Equal(3, PreferencesManager.GetLevelScore("c1_1"));
 		Assert.Equal(0, PreferencesManager.GetLevelScore("c1_2"));
 
-		Then(() => play.Click("Replay"), "scene Game_Type_01");
+		play.Then(() => play.Click("Replay"), "scene Game_Type_01");
 		play.player.Wait(0.5f);
 		Assert.Equal(time, play.At("BestTime", 480, 576));
 		Assert.Null(play.Line("StageClearText"));
@@ -112,7 +100,7 @@ public class GameTests
 		play.player.Wait(3f);
 		play.Click("Button_Pause");
 		play.player.Wait(0.5f);
-		Then(() => play.Click("Menu"), "scene LevelSelection");
+		play.Then(() => play.Click("Menu"), "scene LevelSelection");
 		play.player.Wait(0.5f);
 		Assert.Equal("2", play.At("Label02", 326, 448));
 		Assert.Equal("3", play.At("StarScore", 864, 576));
@@ -129,7 +117,7 @@ public class GameTests
 		Assert.Null(play.Line("Chlory"));
 		play.player.Home();
 		Assert.Null(play.Line("Continue"));	// no pause menu over the popup
-		Then(() => play.Click("Replay"), "scene Game_Type_01");
+		play.Then(() => play.Click("Replay"), "scene Game_Type_01");
 		play.player.Wait(0.5f);
 		Assert.Equal("30", play.At("Chlory", 100, 320));
 		play.NoErrors();
@@ -159,7 +147,7 @@ public class GameTests
 		string time = play.Line("Time");
 		play.player.Wait(1f);
 		Assert.Equal(time, play.Line("Time"));
-		Then(() => play.Click("Replay"), "scene Game_Type_01");
+		play.Then(() => play.Click("Replay"), "scene Game_Type_01");
 		play.player.Wait(0.5f);
 		Assert.Equal("00:00.00", play.At("Time", 480, 608));
 		play.NoErrors();

@@ -61,6 +61,29 @@ public class Play
 
 	public int Seed(string name, int x, int y) { return int.Parse(At(name, x, y)); }
 
+	// Does the action, then lets time pass until the output printed after it holds the text.
+	public void Then(Action action, string text, float seconds = 10f)
+	{
+		int mark = output.ToString().Length;
+		action();
+		for (float t = 0f; t < seconds; t += Engine.frameTime) {
+			if (output.ToString().IndexOf(text, mark, StringComparison.Ordinal) >= 0) return;
+			Engine.Frame();
+		}
+		Assert.Fail("never saw \"" + text + "\" after the action in:\n" + output);
+	}
+
+	// From the main menu (or level selection) to a chapter's level selection, through the chapter strip.
+	public void Chapter(int chapter)
+	{
+		Then(() => { if (Line("Play") != null) Click("Play"); else Click("Back"); }, "scene ChapterSelection");
+		player.Wait(0.5f);
+		if (chapter > 1) player.Drag(780f, 320f, 780f - 300f * (chapter - 1), 320f);
+		player.Wait(3f);
+		Then(() => Click("Chapter" + chapter), "scene LevelSelection");
+		player.Wait(0.5f);
+	}
+
 	public string Screen() { return player.Show(); }
 
 	// The line of the screen that shows the named object.

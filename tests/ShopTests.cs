@@ -7,18 +7,6 @@ public class ShopTests
 {
 	readonly Play play = new Play();
 
-	// Does the action, then lets time pass until the output printed after it holds the text.
-	void Then(Action action, string text)
-	{
-		int mark = play.output.ToString().Length;
-		action();
-		for (float t = 0f; t < 10f; t += Engine.frameTime) {
-			if (play.output.ToString().IndexOf(text, mark, StringComparison.Ordinal) >= 0) return;
-			Engine.Frame();
-		}
-		Assert.Fail("never saw \"" + text + "\" after the action in:\n" + play.output);
-	}
-
 	string Dialog() { string line = play.Line("Text"); return line == null ? null : line.Substring(line.IndexOf('"')); }
 
 	void MainMenu()
@@ -31,18 +19,7 @@ public class ShopTests
 	{
 		MainMenu();
 		play.Click("OK");	// the first visit's gift
-		Then(() => play.Click("Shop"), "scene SunlightShop");
-		play.player.Wait(0.5f);
-	}
-
-	// From the main menu (or level selection) to a chapter's level selection, through the chapter strip.
-	void Chapter(int chapter)
-	{
-		Then(() => { if (play.Line("Play") != null) play.Click("Play"); else play.Click("Back"); }, "scene ChapterSelection");
-		play.player.Wait(0.5f);
-		if (chapter > 1) play.player.Drag(780f, 320f, 780f - 300f * (chapter - 1), 320f);
-		play.player.Wait(3f);
-		Then(() => play.Click("Chapter" + chapter), "scene LevelSelection");
+		play.Then(() => play.Click("Shop"), "scene SunlightShop");
 		play.player.Wait(0.5f);
 	}
 
@@ -57,10 +34,10 @@ public class ShopTests
 		play.Click("OK");
 		play.player.Wait(0.5f);
 		Assert.Null(Dialog());
-		Then(() => play.Click("Shop"), "scene SunlightShop");
+		play.Then(() => play.Click("Shop"), "scene SunlightShop");
 		play.player.Wait(0.5f);
 		Assert.Equal(50, Shown());
-		Then(() => play.Click("Back"), "scene MainMenu");
+		play.Then(() => play.Click("Back"), "scene MainMenu");
 		play.player.Wait(0.5f);
 		Assert.Null(Dialog());
 		Assert.Equal(50, PreferencesManager.GetSunlight());
@@ -131,9 +108,9 @@ public class ShopTests
 		Assert.Null(Dialog());
 		PreferencesManager.SetLevelScore(LevelData.GetLevelSigniture(3, 1), 1);
 		for (int visit = 0; visit < 2; visit++) {
-			Then(() => play.Click("Shop"), "scene SunlightShop");
+			play.Then(() => play.Click("Shop"), "scene SunlightShop");
 			play.player.Wait(0.5f);
-			Then(() => play.Click("Back"), "scene MainMenu");
+			play.Then(() => play.Click("Back"), "scene MainMenu");
 			play.player.Wait(0.5f);
 			Assert.Equal(visit == 0 ? "\"You reached chapter 3:\\n100 sunlight for you!\"" : null, Dialog());
 			Assert.Equal(110, PreferencesManager.GetSunlight());
@@ -147,12 +124,12 @@ public class ShopTests
 	{
 		MainMenu();
 		play.Click("OK");
-		Chapter(2);
+		play.Chapter(2);
 		Assert.Equal("\"Do you like the game?\\nRate it and get 50 sunlight.\"", Dialog());
 		play.Click("No");
 		play.player.Wait(0.5f);
 		Assert.Null(Dialog());
-		Chapter(2);
+		play.Chapter(2);
 		Assert.Null(Dialog());
 		Assert.Equal(50, PreferencesManager.GetSunlight());
 		Assert.DoesNotContain("open URL", play.output.ToString());
@@ -164,14 +141,14 @@ public class ShopTests
 	{
 		MainMenu();
 		play.Click("OK");
-		Chapter(1);
+		play.Chapter(1);
 		Assert.Null(Dialog());
-		Chapter(3);
-		Then(() => play.Click("Yes"), "open URL market://details?id=com.example.tentacle");
+		play.Chapter(3);
+		play.Then(() => play.Click("Yes"), "open URL market://details?id=com.example.tentacle");
 		play.player.Wait(0.5f);
 		Assert.Null(Dialog());
 		Assert.Equal(100, PreferencesManager.GetSunlight());
-		Chapter(4);
+		play.Chapter(4);
 		Assert.Null(Dialog());
 		play.NoErrors();
 	}

@@ -8,29 +8,12 @@ public class StartTests
 {
 	readonly Play play = new Play();
 
-	// Does the action, then lets time pass until the output printed after it holds the text.
-	void Then(Action action, string text, float seconds = 10f)
-	{
-		int mark = play.output.ToString().Length;
-		action();
-		for (float t = 0f; t < seconds; t += Engine.frameTime) {
-			if (play.output.ToString().IndexOf(text, mark, StringComparison.Ordinal) >= 0) return;
-			Engine.Frame();
-		}
-		Assert.Fail("never saw \"" + text + "\" after the action in:\n" + play.output);
-	}
-
 	void Chapter(int chapter)
 	{
 		play.StartAt("MainMenu");
 		play.player.Wait(0.5f);
 		play.Click("OK");	// the first visit's sunlight gift
-		Then(() => play.Click("Play"), "scene ChapterSelection");
-		play.player.Wait(0.5f);
-		if (chapter > 1) play.player.Drag(780f, 320f, 780f - 300f * (chapter - 1), 320f);
-		play.player.Wait(3f);
-		Then(() => play.Click("Chapter" + chapter), "scene LevelSelection");
-		play.player.Wait(0.5f);
+		play.Chapter(chapter);
 	}
 
 	[Fact]
@@ -47,12 +30,12 @@ public class StartTests
 		Assert.Contains("sound play main", play.output.ToString());
 
 		play.Click("OK");
-		Then(() => play.Click("Play"), "scene ChapterSelection");
+		play.Then(() => play.Click("Play"), "scene ChapterSelection");
 		play.player.Wait(1f);
-		Then(() => play.Click("Chapter1"), "scene LevelSelection");
-		Then(() => play.player.Escape(), "scene ChapterSelection");
+		play.Then(() => play.Click("Chapter1"), "scene LevelSelection");
+		play.Then(() => play.player.Escape(), "scene ChapterSelection");
 		play.player.Wait(1f);
-		Then(() => play.Click("Back"), "scene MainMenu");
+		play.Then(() => play.Click("Back"), "scene MainMenu");
 		play.player.Wait(1f);
 
 		play.player.Escape();
@@ -84,13 +67,13 @@ public class StartTests
 		play.StartAt("MainMenu");
 		play.player.Wait(0.5f);
 		play.Click("OK");
-		Then(() => play.Click("Play"), "scene ChapterSelection");
+		play.Then(() => play.Click("Play"), "scene ChapterSelection");
 		play.player.Wait(0.5f);
 		play.player.Drag(700f, 320f, 450f, 320f);
 		play.player.Wait(3f);
 		Assert.StartsWith("Chapter2 (480, 320)", play.Line("Chapter2"));
 		Assert.Contains("\"3\"", play.Line("StarScore"));
-		Then(() => play.Click("Chapter2"), "scene LevelSelection");
+		play.Then(() => play.Click("Chapter2"), "scene LevelSelection");
 		play.player.Wait(0.5f);
 		Assert.Contains("\"Chapter 2\"", play.Line("ChapterTitle"));
 		Assert.Contains("[stage_02_bubble]", play.Line("Level01"));
@@ -111,10 +94,10 @@ public class StartTests
 		play.Click("Level02");	// locked: nothing happens
 		play.player.Wait(1f);
 		Assert.DoesNotContain("scene Temp_Loading", play.output.ToString());
-		Then(() => play.Click("Level01"), "scene Story");
+		play.Then(() => play.Click("Level01"), "scene Story");
 		Assert.Contains("[story_01]", play.Line("Story"));
 		Assert.Contains("sound play ch_1", play.output.ToString());
-		Then(() => play.player.Click(480f, 320f), "scene Temp_Loading", 1f);
+		play.Then(() => play.player.Click(480f, 320f), "scene Temp_Loading", 1f);
 		play.NoErrors();
 	}
 
@@ -138,13 +121,13 @@ public class StartTests
 		PreferencesManager.SetLevelScore("c1_20", 0);
 		Chapter(1);
 		Assert.Null(Resources.Load("Maps/Full/c1_20", typeof(TextAsset)));
-		Then(() => play.Click("Level20"), "scene Temp_Loading");
+		play.Then(() => play.Click("Level20"), "scene Temp_Loading");
 		Assert.Contains("\"Loading...\"", play.Line("LoadingText01"));
 		Assert.NotNull(play.Line("LoadingText03"));
-		Then(() => { }, "scene LevelSelection");
+		play.Then(() => { }, "scene LevelSelection");
 		play.player.Wait(0.5f);
 		Assert.Contains("[stage_01_bubble]", play.Line("Level20"));
-		Then(() => play.player.Escape(), "scene ChapterSelection");	// the history is as before the level
+		play.Then(() => play.player.Escape(), "scene ChapterSelection");	// the history is as before the level
 		play.NoErrors();
 	}
 
@@ -155,10 +138,10 @@ public class StartTests
 		play.player.Wait(0.5f);
 		play.Click("OK");
 		AudioManager.instance.audio.Stop();
-		Then(() => play.Click("Credit"), "sound play main");
+		play.Then(() => play.Click("Credit"), "sound play main");
 		Assert.NotNull(play.Line("CreditText"));
 		play.player.Wait(0.5f);
-		Then(() => play.Click("Back"), "scene MainMenu");
+		play.Then(() => play.Click("Back"), "scene MainMenu");
 		play.NoErrors();
 	}
 

@@ -402,9 +402,7 @@ namespace UnityEngine
 			}
 		}
 
-		// The GUI element (highest z first) or else the collider under a screen point, as Unity's GUILayer and mouse raycast find it.
-		public static GameObject Pick(Vector3 screen) { return Hit(screen, true) ?? Hit(screen, false); }
-
+		// The GUI element (highest z first, as Unity's GUILayer finds it) or the collider (as its mouse raycast finds it) under a screen point.
 		static GameObject Hit(Vector3 screen, bool gui)
 		{
 			if (gui) {
