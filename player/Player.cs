@@ -77,10 +77,16 @@ public class Player
 				if (what == null) continue;
 				Vector3 at = c is GUIElement ? Center(((GUIElement)c).GetScreenRect()) : OnScreen(g);
 				if (at.x < 0f || at.y < 0f || at.x > Screen.width || at.y > Screen.height) continue;
-				lines.Add(new KeyValuePair<Vector3, string>(at, g.name + " (" + Mathf.RoundToInt(at.x) + ", " + Mathf.RoundToInt(at.y) + ") " + what));
+				lines.Add(new KeyValuePair<Vector3, string>(at, g.name + "\t(" + Mathf.RoundToInt(at.x) + ", " + Mathf.RoundToInt(at.y) + ") " + what));
 			}
 		}
-		return string.Join("\n", lines.OrderByDescending(l => Mathf.RoundToInt(l.Key.y)).ThenBy(l => l.Key.x).Select(l => l.Value));
+		// Many alike things (the seeds flowing along a tentacle) make one line: NAME xN what.
+		List<string> sorted = lines.OrderByDescending(l => Mathf.RoundToInt(l.Key.y)).ThenBy(l => l.Key.x).Select(l => l.Value).ToList();
+		Func<string, string> alike = l => l.Split('\t')[0] + l.Substring(l.IndexOf(')', l.IndexOf('\t')) + 1);
+		Dictionary<string, int> counts = sorted.GroupBy(alike).ToDictionary(a => a.Key, a => a.Count());
+		HashSet<string> shown = new HashSet<string>();
+		return string.Join("\n", sorted.Where(l => counts[alike(l)] <= 8 || shown.Add(alike(l)))
+			.Select(l => counts[alike(l)] > 8 ? alike(l).Replace(" <", " x" + counts[alike(l)] + " <") : l.Replace('\t', ' ')));
 	}
 
 	static string Describe(Component c)
