@@ -51,8 +51,9 @@ public class SettingTests
 		Restart();
 		play.player.Wait(1f);
 		Assert.DoesNotContain("sound play main", play.output.ToString());
-		AudioManager.instance.PlayEffect(new AudioClip { name = "link" });
-		Assert.DoesNotContain("sound play link", play.output.ToString());
+		play.Level(1, 1);
+		Assert.DoesNotContain("sound play count", play.output.ToString());	// the count-down's effect
+		Restart();
 		play.Click("Setting");
 		play.Until("scene Setting");
 		play.player.Wait(0.5f);
@@ -63,11 +64,11 @@ public class SettingTests
 		play.Click("Effect");
 		play.Click("Language");
 		Assert.Contains("sound play main", play.output.ToString());
-		AudioManager.instance.PlayEffect(new AudioClip { name = "link" });
-		Assert.Contains("sound play link", play.output.ToString());
 		Assert.Contains("\"Music On\"", play.Line("BGMText"));
 		Assert.Contains("\"Language: English\"", play.Line("LanguageText"));
 		Assert.Equal("English", PreferencesManager.GetLanguage());
+		play.Level(1, 1);
+		Assert.Contains("sound play count", play.output.ToString());
 		play.NoErrors();
 	}
 
