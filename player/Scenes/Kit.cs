@@ -93,8 +93,15 @@ public static class Kit
 
 	static void DialogButton(string name, GameObject dialog, float vx, string key)
 	{
-		GUIText button = Text(name, dialog.transform, vx, 0.35f, 21f, name, key);
-		button.fontSize = 40;
-		button.gameObject.AddComponent<TouchButton>().receiver = dialog;
+		TextButton(name, dialog.transform, vx, 0.35f, 21f, key, 40).GetComponent<TouchButton>().receiver = dialog;
+	}
+
+	// A text button (its label from the language file) with the TouchButton that turns a touch into OnMouseClick.
+	public static GameObject TextButton(string name, Transform parent, float vx, float vy, float z, string key, int fontSize)
+	{
+		GUIText text = Text(name, parent, vx, vy, z, name, key);
+		text.fontSize = fontSize;
+		text.gameObject.AddComponent<TouchButton>();
+		return text.gameObject;
 	}
 }
