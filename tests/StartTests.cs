@@ -69,7 +69,11 @@ public class StartTests
 		play.Click("OK");
 		play.Then(() => play.Click("Play"), "scene ChapterSelection");
 		play.player.Wait(0.5f);
+		Input.SetMouse(new Vector3(700f, 320f, 0f), true);	// held on chapter 2: its pressed look, gone once the touch drags
+		Engine.Frame();
+		Assert.Contains("\"[ Chapter 2 ]\"", play.Line("ChapterEffect"));
 		play.player.Drag(700f, 320f, 450f, 320f);
+		Assert.Null(play.Line("ChapterEffect"));
 		play.player.Wait(3f);
 		Assert.StartsWith("Chapter2 (480, 320)", play.Line("Chapter2"));
 		Assert.Contains("\"3\"", play.Line("StarScore"));

@@ -63,6 +63,10 @@ public static partial class Scenes
 			chapter.GetComponent<ChapterFrame>().currentChapter = i;
 			chapter.GetComponent<BoxCollider>().size = new Vector3(4f, 4f, 1f);
 			chapter.GetComponent<TextMesh>().text = "Chapter " + i;
+			GameObject effect = Kit.Obj("ChapterEffect", chapter.transform, typeof(TextMesh));	// the pressed look, while a touch holds the chapter
+			effect.GetComponent<TextMesh>().text = "[ Chapter " + i + " ]";
+			effect.active = false;
+			chapter.GetComponent<ChapterFrame>().effect = effect;
 			float size = i == 1 ? scroll.maxSize : scroll.minSize;
 			chapter.transform.localScale = new Vector3(size, size, 1f);
 			scroll.chapters.Add(chapter);

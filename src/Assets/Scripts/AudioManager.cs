@@ -13,17 +13,10 @@ public class AudioManager : MonoBehaviour {
 	private AudioSource audioSource;
 	
 	void Awake(){
-		if(instance != null && instance != this){
-			Destroy(gameObject);
-			return;
-		}
 		instance = this;
 		DontDestroyOnLoad(gameObject);
 		
 		audioSource = audio;
-		if(audioSource == null){
-			audioSource = gameObject.AddComponent<AudioSource>();
-		}
 		onBGM = PreferencesManager.GetBackgroundMusic();
 		onEffect = PreferencesManager.GetSoundEffect();
 	}

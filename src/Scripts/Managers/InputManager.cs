@@ -14,7 +14,7 @@ public class InputManager : MonoBehaviour {
 	}
 	
 	void Update () {
-		if(isPause || Camera.main == null){
+		if(isPause){
 			return;
 		}
 		

@@ -36,6 +36,6 @@ public class TouchButton : MonoBehaviour {
 		if(guiText != null) return guiText.HitTest(mousePos);
 		
 		RaycastHit hit;
-		return collider != null && Camera.main != null && collider.Raycast(Camera.main.ScreenPointToRay(mousePos), out hit, Mathf.Infinity);
+		return collider != null && collider.Raycast(Camera.main.ScreenPointToRay(mousePos), out hit, Mathf.Infinity);
 	}
 }

@@ -33,9 +33,6 @@ public class GUITextureToObject : MonoBehaviour {
 	// The texture's size at this screen height, centered on the point (LEFT: its left side on the point).
 	private void InvalidateSize () {
 		Texture texture = guiTexture.texture;
-		if (texture == null) {
-			return;
-		}
 		float rate = DeviceConfig.GetHightRatio (Screen.height) * scale;
 		float width = texture.width * rate;
 		float height = texture.height * rate;
