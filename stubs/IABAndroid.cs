@@ -1,10 +1,11 @@
 // Stand-in for the Android in-app billing plugin (IABAndroid; the real plugin is not available here): no store,
-// every purchase is answered unpaid by the message "PurchaseFail" to the scene's objects, as the plugin answers by message.
+// every purchase is answered unpaid by the message "PurchaseFail" to the scene's objects, as the plugin answers by message;
+// StoreKitProduct, the iOS store's product type that the shop declares, is an empty stand-in.
 using UnityEngine;
 
 public static class IABAndroid
 {
-	public static bool answerPaidForTests;	// only a test sets it: purchases are then answered "PurchaseSuccess"
+	internal static bool answerPaidForTests;	// internal, seen by the tests only (InternalsVisibleTo): only a test sets it: purchases are then answered "PurchaseSuccess"
 
 	public static void init(string publicKey) { }
 

@@ -468,7 +468,7 @@ namespace UnityEngine
 		{
 			bool received = false;
 			if (g.activeInHierarchy || g.isPrefab)
-				foreach (Component c in g.components.ToList()) {
+				foreach (MonoBehaviour c in g.components.OfType<MonoBehaviour>().ToList()) {
 					if (c.destroyed) continue;
 					MethodInfo m;
 					object r = Invoke(c, name, value, out m);
