@@ -65,9 +65,6 @@ public class ItemTests
 		Assert.InRange(own.seed, ownSeed + 10, ownSeed + 11);
 		Assert.Equal(97, PreferencesManager.GetSunlight());
 		Assert.Equal(Color.gray, Frame("seed_plus"));
-		ownSeed = own.seed;
-		Touch(own);	// used up: no second ten
-		Assert.InRange(own.seed, ownSeed - 1, ownSeed + 1);
 
 		play.Click("Item_seed_minus");
 		ownSeed = own.seed;

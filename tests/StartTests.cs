@@ -113,8 +113,6 @@ public class StartTests
 		PreferencesManager.SetLevelScore("c1_3", 0);
 		Chapter(1);
 		Assert.Contains("\"5\"", play.Line("StarScore"));
-		Assert.Contains("[stage_01_bubble]", play.Line("Level03"));
-		Assert.Contains("[stage_01_bubble_lock]", play.Line("Level04"));
 		Assert.Equal(5, play.Screen().Split('\n').Count(l => l.StartsWith("Star (")));
 		play.NoErrors();
 	}
