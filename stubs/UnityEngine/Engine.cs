@@ -1,5 +1,5 @@
 // Stand-in for the Unity player's runtime (Unity is not available here): the object registry, the frame loop
-// (Awake, OnEnable, Start, Update, coroutines, Invoke, LateUpdate, physics, Destroy), scene loading from a registry
+// (Awake, OnEnable, Start, Update, coroutines, LateUpdate, physics, Destroy), scene loading from a registry
 // that the player fills, Instantiate's cloning, messages, and Unity's own OnMouseDown / OnMouseUp.
 using System;
 using System.Collections;
@@ -23,7 +23,6 @@ namespace UnityEngine
 		static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
 		static readonly List<GameObject> objects = new List<GameObject>();
 		static readonly List<Routine> routines = new List<Routine>();
-		static readonly List<Invocation> invocations = new List<Invocation>();
 		static readonly List<KeyValuePair<float, Object>> delayed = new List<KeyValuePair<float, Object>>();
 		static readonly List<Object> destroyQueue = new List<Object>();
 		static string pendingLevel;
@@ -32,8 +31,7 @@ namespace UnityEngine
 		internal static string loadedLevelName = "";
 		internal static int loadedLevel;
 
-		class Routine { public MonoBehaviour owner; public IEnumerator it; public string method; public float until; public Coroutine handle, waitFor; }
-		class Invocation { public MonoBehaviour owner; public string method; public float at, repeat; }
+		class Routine { public MonoBehaviour owner; public IEnumerator it; public float until; public Coroutine handle, waitFor; }
 
 		public static void RegisterScene(string name, Action build)
 		{
@@ -51,9 +49,9 @@ namespace UnityEngine
 		public static void Reset()
 		{
 			foreach (GameObject g in objects.ToList()) DestroyNow(g);
-			objects.Clear(); routines.Clear(); invocations.Clear(); delayed.Clear(); destroyQueue.Clear();
+			objects.Clear(); routines.Clear(); delayed.Clear(); destroyQueue.Clear();
 			exceptions.Clear(); pendingLevel = null; mouseTargets = new GameObject[2]; quitRequested = false;
-			Time.time = 0f; Time.frameCount = 0;
+			Time.time = 0f;
 			Input.Reset();
 			Resources.Clear();
 			Physics.Reset();
@@ -88,12 +86,10 @@ namespace UnityEngine
 			foreach (Behaviour b in LiveBehaviours())
 				if (b.started && b.enabled && b.gameObject.activeInHierarchy) Call(b, "Update");
 			StepRoutines();
-			StepInvocations();
 			foreach (Behaviour b in LiveBehaviours())
 				if (b.started && b.enabled && b.gameObject.activeInHierarchy) Call(b, "LateUpdate");
 			Physics.Step();
 			Time.time += frameTime;
-			Time.frameCount++;
 			foreach (var d in delayed.Where(d => d.Key <= Time.time).ToList()) { delayed.Remove(d); destroyQueue.Add(d.Value); }
 			foreach (Object o in destroyQueue.ToList()) DestroyNow(o);
 			destroyQueue.Clear();
@@ -113,7 +109,7 @@ namespace UnityEngine
 		{
 			if (c.destroyed) return;
 			object r = Messages.Call(c, method, Messages.NoValue);
-			if (r is IEnumerator && c is MonoBehaviour) StartCoroutine((MonoBehaviour)c, (IEnumerator)r, method);
+			if (r is IEnumerator && c is MonoBehaviour) StartCoroutine((MonoBehaviour)c, (IEnumerator)r);
 		}
 
 		internal static void Report(Exception e)
@@ -176,7 +172,7 @@ namespace UnityEngine
 						else if (b != null && b.enabled) Call(c, "OnEnable");
 					} else if (!now && c.awoken) {
 						if (b != null && b.enabled) Call(c, "OnDisable");
-						if (c is MonoBehaviour) StopCoroutines((MonoBehaviour)c, null);
+						if (c is MonoBehaviour) StopCoroutines((MonoBehaviour)c);
 					}
 				}
 		}
@@ -215,7 +211,6 @@ namespace UnityEngine
 			}
 			if (g.transform.parentTransform != null) g.transform.parentTransform.children.Remove(g.transform);
 			routines.RemoveAll(r => r.owner.destroyed);
-			invocations.RemoveAll(i => i.owner.destroyed);
 			for (int i = 0; i < 2; i++) if (mouseTargets[i] != null && mouseTargets[i].destroyed) mouseTargets[i] = null;
 		}
 
@@ -328,10 +323,10 @@ namespace UnityEngine
 			return false;
 		}
 
-		// ---- coroutines and Invoke ----
-		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator it, string method)
+		// ---- coroutines ----
+		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator it)
 		{
-			Routine r = new Routine { owner = owner, it = it, method = method, handle = new Coroutine() };
+			Routine r = new Routine { owner = owner, it = it, handle = new Coroutine() };
 			if (Step(r)) routines.Add(r);
 			return r.handle;
 		}
@@ -345,7 +340,7 @@ namespace UnityEngine
 			object current = r.it.Current;
 			r.until = current is WaitForSeconds ? Time.time + ((WaitForSeconds)current).seconds : 0f;
 			r.waitFor = current as Coroutine;
-			if (current is IEnumerator) r.waitFor = StartCoroutine(r.owner, (IEnumerator)current, null);
+			if (current is IEnumerator) r.waitFor = StartCoroutine(r.owner, (IEnumerator)current);
 			return true;
 		}
 
@@ -359,28 +354,9 @@ namespace UnityEngine
 			}
 		}
 
-		internal static void StopCoroutines(MonoBehaviour owner, string method)
+		internal static void StopCoroutines(MonoBehaviour owner)
 		{
-			routines.RemoveAll(r => r.owner == owner && (method == null || r.method == method));
-		}
-
-		internal static void Invoke(MonoBehaviour owner, string method, float time, float repeat)
-		{
-			invocations.Add(new Invocation { owner = owner, method = method, at = Time.time + time, repeat = repeat });
-		}
-
-		internal static void CancelInvoke(MonoBehaviour owner, string method)
-		{
-			invocations.RemoveAll(i => i.owner == owner && (method == null || i.method == method));
-		}
-
-		static void StepInvocations()
-		{
-			foreach (Invocation i in invocations.ToList()) {
-				if (i.at > Time.time + frameTime * 0.5f || !invocations.Contains(i)) continue;
-				if (i.repeat > 0f) i.at += i.repeat; else invocations.Remove(i);
-				Call(i.owner, i.method);
-			}
+			routines.RemoveAll(r => r.owner == owner);
 		}
 
 		// ---- Unity's own mouse messages: OnMouseDown, OnMouseDrag, OnMouseUp to what is under the pointer; as Unity's
@@ -474,7 +450,7 @@ namespace UnityEngine
 					object r = Invoke(c, name, value, out m);
 					if (m == null) continue;
 					received = true;
-					if (r is IEnumerator && c is MonoBehaviour) Engine.StartCoroutine((MonoBehaviour)c, (IEnumerator)r, name);
+					if (r is IEnumerator && c is MonoBehaviour) Engine.StartCoroutine((MonoBehaviour)c, (IEnumerator)r);
 				}
 			if (!received && options == SendMessageOptions.RequireReceiver)
 				Debug.Log("SendMessage " + name + " has no receiver! (" + g.name + ")");
@@ -496,6 +472,5 @@ namespace UnityEngine
 	{
 		public static float deltaTime { get; internal set; }
 		public static float time { get; internal set; }
-		public static int frameCount { get; internal set; }
 	}
 }

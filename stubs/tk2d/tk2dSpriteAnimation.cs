@@ -9,7 +9,7 @@ public class tk2dSpriteAnimation : MonoBehaviour
 [System.Serializable]
 public class tk2dSpriteAnimationClip
 {
-	public enum WrapMode { Loop, LoopSection, Once, PingPong, Single }
+	public enum WrapMode { Loop, Once, PingPong, Single }
 
 	public string name;
 	public tk2dSpriteAnimationFrame[] frames;
