@@ -6,7 +6,6 @@ namespace UnityEngine {
 	[Serializable]
 	public struct Vector3 {
 		public float x, y, z;
-		public Vector3(float x, float y) : this(x, y, 0f) {}
 		public Vector3(float x, float y, float z){ this.x = x; this.y = y; this.z = z; }
 
 		public static Vector3 zero { get { return new Vector3(0, 0, 0); } }
@@ -18,7 +17,6 @@ namespace UnityEngine {
 		public float sqrMagnitude { get { return x * x + y * y + z * z; } }
 		public float magnitude { get { return (float)Math.Sqrt(sqrMagnitude); } }
 		public Vector3 normalized { get { float m = magnitude; return m > 1e-5f ? this / m : zero; } }
-		public void Normalize(){ this = normalized; }
 
 		public static float Dot(Vector3 a, Vector3 b){ return a.x * b.x + a.y * b.y + a.z * b.z; }
 		public static Vector3 Cross(Vector3 a, Vector3 b){ return new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x); }
@@ -30,7 +28,6 @@ namespace UnityEngine {
 
 		public static Vector3 operator +(Vector3 a, Vector3 b){ return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
 		public static Vector3 operator -(Vector3 a, Vector3 b){ return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
-		public static Vector3 operator -(Vector3 a){ return new Vector3(-a.x, -a.y, -a.z); }
 		public static Vector3 operator *(Vector3 a, float d){ return new Vector3(a.x * d, a.y * d, a.z * d); }
 		public static Vector3 operator *(float d, Vector3 a){ return a * d; }
 		public static Vector3 operator /(Vector3 a, float d){ return new Vector3(a.x / d, a.y / d, a.z / d); }
@@ -61,16 +58,13 @@ namespace UnityEngine {
 		public static Vector2 operator -(Vector2 a, Vector2 b){ return new Vector2(a.x - b.x, a.y - b.y); }
 		public static Vector2 operator -(Vector2 a){ return new Vector2(-a.x, -a.y); }
 		public static Vector2 operator *(Vector2 a, float d){ return new Vector2(a.x * d, a.y * d); }
-		public static Vector2 operator *(float d, Vector2 a){ return a * d; }
 		public static Vector2 operator /(Vector2 a, float d){ return new Vector2(a.x / d, a.y / d); }
 		public static bool operator ==(Vector2 a, Vector2 b){ Vector2 d = a - b; return d.x * d.x + d.y * d.y < 9.99999944E-11f; }
 		public static bool operator !=(Vector2 a, Vector2 b){ return !(a == b); }
 		public static implicit operator Vector2(Vector3 v){ return new Vector2(v.x, v.y); }
-		public static implicit operator Vector3(Vector2 v){ return new Vector3(v.x, v.y, 0f); }
 
 		public override bool Equals(object o){ return o is Vector2 && ((Vector2)o).x == x && ((Vector2)o).y == y; }
 		public override int GetHashCode(){ return x.GetHashCode() ^ y.GetHashCode() << 2; }
-		public override string ToString(){ return string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1})", x, y); }
 	}
 
 	[Serializable]
@@ -95,26 +89,6 @@ namespace UnityEngine {
 			return new Quaternion(-q.x / n, -q.y / n, -q.z / n, q.w / n);
 		}
 
-		public Vector3 eulerAngles { get {
-			// rotation matrix elements of R = Ry * Rx * Rz
-			float m10 = 2f * (x * y + w * z), m11 = 1f - 2f * (x * x + z * z);
-			float cx = (float)Math.Sqrt(m10 * m10 + m11 * m11);
-			float ax = (float)Math.Atan2(-2f * (y * z - w * x), cx), ay, az;
-			if (cx > 1e-4f) {
-				ay = (float)Math.Atan2(2f * (x * z + w * y), 1f - 2f * (x * x + y * y));
-				az = (float)Math.Atan2(m10, m11);
-			} else {
-				ay = (float)Math.Atan2(-2f * (x * z - w * y), 1f - 2f * (y * y + z * z));
-				az = 0f;
-			}
-			return new Vector3(Degrees(ax), Degrees(ay), Degrees(az));
-		} }
-		static float Degrees(float rad){
-			float d = rad * Mathf.Rad2Deg % 360f;
-			if (d < 0f) d += 360f;
-			return d >= 360f ? 0f : d + 0f;
-		}
-
 		public static Quaternion operator *(Quaternion a, Quaternion b){
 			return new Quaternion(
 				a.w * b.x + a.x * b.w + a.y * b.z - a.z * b.y,
@@ -127,20 +101,12 @@ namespace UnityEngine {
 			Vector3 t = 2f * Vector3.Cross(u, v);
 			return v + q.w * t + Vector3.Cross(u, t);
 		}
-		public static bool operator ==(Quaternion a, Quaternion b){ return a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w > 0.999999f; }
-		public static bool operator !=(Quaternion a, Quaternion b){ return !(a == b); }
-
-		public override bool Equals(object o){ return o is Quaternion && ((Quaternion)o).x == x && ((Quaternion)o).y == y && ((Quaternion)o).z == z && ((Quaternion)o).w == w; }
-		public override int GetHashCode(){ return x.GetHashCode() ^ y.GetHashCode() << 2 ^ z.GetHashCode() >> 2 ^ w.GetHashCode() >> 1; }
-		public override string ToString(){ return string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1}, {3:F1})", x, y, z, w); }
 	}
 
 	public static class Mathf {
 		public const float PI = (float)Math.PI;
 		public const float Infinity = float.PositiveInfinity;
-		public static readonly float Epsilon = float.Epsilon;
 		public const float Deg2Rad = PI / 180f;
-		public const float Rad2Deg = 180f / PI;
 
 		public static float Abs(float f){ return Math.Abs(f); }
 		public static int Abs(int i){ return Math.Abs(i); }
@@ -150,21 +116,12 @@ namespace UnityEngine {
 		public static int Max(int a, int b){ return a > b ? a : b; }
 		public static float Sin(float f){ return (float)Math.Sin(f); }
 		public static float Cos(float f){ return (float)Math.Cos(f); }
-		public static float Atan(float f){ return (float)Math.Atan(f); }
 		public static float Atan2(float y, float x){ return (float)Math.Atan2(y, x); }
 		public static float Sqrt(float f){ return (float)Math.Sqrt(f); }
-		public static float Pow(float f, float p){ return (float)Math.Pow(f, p); }
 		public static float Lerp(float a, float b, float t){ return a + (b - a) * Clamp01(t); }
 		public static float Clamp(float v, float min, float max){ return v < min ? min : v > max ? max : v; }
-		public static int Clamp(int v, int min, int max){ return v < min ? min : v > max ? max : v; }
 		public static float Clamp01(float v){ return Clamp(v, 0f, 1f); }
-		public static float Round(float f){ return (float)Math.Round(f); }
 		public static int RoundToInt(float f){ return (int)Math.Round(f); }
-		public static float Floor(float f){ return (float)Math.Floor(f); }
-		public static int FloorToInt(float f){ return (int)Math.Floor(f); }
-		public static int CeilToInt(float f){ return (int)Math.Ceiling(f); }
-		public static float Sign(float f){ return f >= 0f ? 1f : -1f; }
-		public static bool Approximately(float a, float b){ return Abs(b - a) < Max(1E-06f * Max(Abs(a), Abs(b)), Epsilon * 8f); }
 	}
 
 	[Serializable]
@@ -174,27 +131,8 @@ namespace UnityEngine {
 		public Color(float r, float g, float b, float a){ this.r = r; this.g = g; this.b = b; this.a = a; }
 
 		public static Color white { get { return new Color(1, 1, 1); } }
-		public static Color black { get { return new Color(0, 0, 0); } }
 		public static Color gray { get { return new Color(0.5f, 0.5f, 0.5f); } }
-		public static Color red { get { return new Color(1, 0, 0); } }
-		public static Color green { get { return new Color(0, 1, 0); } }
 		public static Color blue { get { return new Color(0, 0, 1); } }
-		public static Color yellow { get { return new Color(1, 0.92156863f, 0.015686275f); } }
-
-		public static Color Lerp(Color a, Color b, float t){
-			t = Mathf.Clamp01(t);
-			return new Color(a.r + (b.r - a.r) * t, a.g + (b.g - a.g) * t, a.b + (b.b - a.b) * t, a.a + (b.a - a.a) * t);
-		}
-		public static Color operator *(Color c, float d){ return new Color(c.r * d, c.g * d, c.b * d, c.a * d); }
-		public static bool operator ==(Color x, Color y){
-			float dr = x.r - y.r, dg = x.g - y.g, db = x.b - y.b, da = x.a - y.a;
-			return dr * dr + dg * dg + db * db + da * da < 9.99999944E-11f;
-		}
-		public static bool operator !=(Color x, Color y){ return !(x == y); }
-
-		public override bool Equals(object o){ return o is Color && ((Color)o).r == r && ((Color)o).g == g && ((Color)o).b == b && ((Color)o).a == a; }
-		public override int GetHashCode(){ return r.GetHashCode() ^ g.GetHashCode() << 2 ^ b.GetHashCode() >> 2 ^ a.GetHashCode() >> 1; }
-		public override string ToString(){ return string.Format(CultureInfo.InvariantCulture, "RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a); }
 	}
 
 	[Serializable]
@@ -209,7 +147,6 @@ namespace UnityEngine {
 
 		public bool Contains(Vector2 p){ return p.x >= xMin && p.x < xMax && p.y >= yMin && p.y < yMax; }
 		public bool Contains(Vector3 p){ return Contains(new Vector2(p.x, p.y)); }
-		public override string ToString(){ return string.Format(CultureInfo.InvariantCulture, "(x:{0:F2}, y:{1:F2}, width:{2:F2}, height:{3:F2})", x, y, width, height); }
 	}
 
 	[Serializable]
@@ -226,12 +163,7 @@ namespace UnityEngine {
 			Vector3 lo = min, hi = max;
 			return p.x >= lo.x && p.x <= hi.x && p.y >= lo.y && p.y <= hi.y && p.z >= lo.z && p.z <= hi.z;
 		}
-		public bool Intersects(Bounds o){
-			Vector3 lo = min, hi = max, olo = o.min, ohi = o.max;
-			return lo.x <= ohi.x && hi.x >= olo.x && lo.y <= ohi.y && hi.y >= olo.y && lo.z <= ohi.z && hi.z >= olo.z;
-		}
 		public void Encapsulate(Vector3 p){ SetMinMax(Vector3.Min(min, p), Vector3.Max(max, p)); }
-		public void Encapsulate(Bounds b){ Encapsulate(b.min); Encapsulate(b.max); }
 	}
 
 	public static class Random {
@@ -258,6 +190,5 @@ namespace UnityEngine {
 		public Vector3 point;
 		public float distance;
 		public Collider collider;
-		public Transform transform { get { return collider != null ? collider.transform : null; } }
 	}
 }

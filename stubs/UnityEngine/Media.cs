@@ -13,7 +13,7 @@ namespace UnityEngine
 {
 	public class Texture : Object { public int width, height; }
 	public class Texture2D : Texture { }
-	public class Material : Object { public Color color = Color.white; public Texture mainTexture; }
+	public class Material : Object { public Color color = Color.white; }
 	public class Font : Object { public Material material = new Material(); }
 	public class TextAsset : Object
 	{
@@ -22,14 +22,13 @@ namespace UnityEngine
 	}
 	public class AudioClip : Object { public float length; }
 	public class GUISkin : Object { }
-	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+	public enum TextAnchor { UpperLeft, MiddleCenter = 4 }
 
 	public class GUIElement : Behaviour
 	{
 		// The element's rectangle in screen pixels.
 		public virtual Rect GetScreenRect() { return new Rect(0f, 0f, 0f, 0f); }
 		public bool HitTest(Vector3 screenPosition) { return GetScreenRect().Contains(screenPosition); }
-		public bool HitTest(Vector3 screenPosition, Camera camera) { return HitTest(screenPosition); }
 	}
 
 	public class GUITexture : GUIElement
@@ -74,7 +73,6 @@ namespace UnityEngine
 	{
 		bool isEnabled = true;
 		public bool enabled { get { return isEnabled; } set { isEnabled = value; } }
-		public Material material = new Material();
 		public Vector3 size = Vector3.one;
 		public Bounds bounds { get { return new Bounds(transform.position, Vector3.Scale(size, transform.lossyScale)); } }
 	}
@@ -83,19 +81,14 @@ namespace UnityEngine
 	public class TextMesh : Component
 	{
 		public string text = "";
-		public float characterSize = 1f;
-		public Font font;
 	}
 
 	public class ParticleSystem : Component
 	{
 		public float duration = 1f;
 		public Color startColor = Color.white;
-		bool playing;
-		public bool isPlaying { get { return playing; } }
-		public void Play() { playing = true; }
-		public void Pause() { playing = false; }
-		public void Stop() { playing = false; }
+		public void Play() { }
+		public void Pause() { }
 	}
 
 	// ---- sound ----
@@ -103,9 +96,6 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 		public bool loop;
-		public bool playOnAwake;
-		public float volume = 1f;
-		public bool mute;
 		float endsAt = -1f;
 
 		public bool isPlaying { get { return endsAt >= 0f && (loop || Time.time < endsAt); } }
@@ -120,13 +110,11 @@ namespace UnityEngine
 			if (endsAt >= 0f && clip != null) Engine.output.WriteLine("sound stop " + clip.name);
 			endsAt = -1f;
 		}
-		public void Pause() { Stop(); }
 		public void PlayOneShot(AudioClip oneShot) { PlayOneShot(oneShot, 1f); }
 		public void PlayOneShot(AudioClip oneShot, float volumeScale)
 		{
 			if (oneShot != null) Engine.output.WriteLine("sound play " + oneShot.name);
 		}
-		void Awake() { if (playOnAwake) Play(); }
 	}
 
 	// ---- animation: named clips whose events are sent to the object when reached ----
@@ -149,9 +137,7 @@ namespace UnityEngine
 		internal bool playing;
 		public float time;
 		public float speed = 1f;
-		public string name { get { return clip.name; } }
 		public float length { get { return clip.length; } }
-		public bool enabled { get { return playing; } set { playing = value; } }
 	}
 
 	public class Animation : Behaviour, IEnumerable
@@ -177,7 +163,6 @@ namespace UnityEngine
 		public AnimationState this[string name] { get { AnimationState s; return States.TryGetValue(name, out s) ? s : null; } }
 		public IEnumerator GetEnumerator() { return States.Values.ToList().GetEnumerator(); }
 		public bool isPlaying { get { return States.Values.Any(s => s.playing); } }
-		public bool IsPlaying(string name) { AnimationState s = this[name]; return s != null && s.playing; }
 
 		public bool Play() { return clip != null && Play(clip.name); }
 		public bool Play(string name)
@@ -190,7 +175,6 @@ namespace UnityEngine
 			Fire(s, -1f, 0f);
 			return true;
 		}
-		public void Stop() { foreach (AnimationState s in States.Values) s.playing = false; }
 
 		void Start() { if (playAutomatically && clip != null && !isPlaying) Play(); }
 
@@ -220,7 +204,6 @@ namespace UnityEngine
 
 		internal static void Clear() { loaded.Clear(); }
 
-		public static Object Load(string path) { return Load(path, typeof(Object)); }
 		public static Object Load(string path, Type type)
 		{
 			string key = type.Name + ":" + path;
@@ -278,17 +261,10 @@ namespace UnityEngine
 		}
 
 		public static void Reload() { values = null; }
-		public static int GetInt(string key) { return GetInt(key, 0); }
 		public static int GetInt(string key, int defaultValue) { string v; return Values.TryGetValue(key, out v) ? int.Parse(v, CultureInfo.InvariantCulture) : defaultValue; }
 		public static void SetInt(string key, int value) { Values[key] = value.ToString(CultureInfo.InvariantCulture); }
-		public static float GetFloat(string key) { return GetFloat(key, 0f); }
-		public static float GetFloat(string key, float defaultValue) { string v; return Values.TryGetValue(key, out v) ? float.Parse(v, CultureInfo.InvariantCulture) : defaultValue; }
-		public static void SetFloat(string key, float value) { Values[key] = value.ToString(CultureInfo.InvariantCulture); }
-		public static string GetString(string key) { return GetString(key, ""); }
 		public static string GetString(string key, string defaultValue) { string v; return Values.TryGetValue(key, out v) ? v : defaultValue; }
 		public static void SetString(string key, string value) { Values[key] = value; }
-		public static bool HasKey(string key) { return Values.ContainsKey(key); }
-		public static void DeleteKey(string key) { Values.Remove(key); }
 		public static void DeleteAll() { Values.Clear(); Save(); }
 		public static void Save() { File.WriteAllLines(path, Values.Select(kv => kv.Key + "\t" + kv.Value)); }
 	}
@@ -317,7 +293,6 @@ namespace UnityEngine
 		public static bool GetMouseButtonDown(int button) { return button == 0 && pressed && !wasPressed; }
 		public static bool GetMouseButtonUp(int button) { return button == 0 && !pressed && wasPressed; }
 		public static bool GetKey(KeyCode key) { return keys.Contains(key); }
-		public static bool GetKeyDown(KeyCode key) { return keys.Contains(key) && !lastKeys.Contains(key); }
 		public static bool GetKeyUp(KeyCode key) { return !keys.Contains(key) && lastKeys.Contains(key); }
 	}
 
@@ -326,8 +301,6 @@ namespace UnityEngine
 		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
 		public static bool isEditor { get { return false; } }
 		public static SystemLanguage systemLanguage = SystemLanguage.English;
-		public static string loadedLevelName { get { return Engine.loadedLevelName; } }
-		public static int loadedLevel { get { return Engine.loadedLevel; } }
 		public static void LoadLevel(string name) { Engine.LoadLevel(name); }
 		public static void Quit()
 		{
@@ -341,7 +314,5 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log(object message) { Engine.log.WriteLine(message); }
-		public static void LogWarning(object message) { Engine.log.WriteLine(message); }
-		public static void LogError(object message) { Engine.log.WriteLine(message); }
 	}
 }

@@ -10,7 +10,6 @@ namespace UnityEngine
 	{
 		bool isEnabled = true;
 		public bool enabled { get { return isEnabled; } set { isEnabled = value; } }
-		public bool isTrigger;
 
 		public Rigidbody attachedRigidbody
 		{
@@ -106,14 +105,11 @@ namespace UnityEngine
 
 	public class Rigidbody : Component
 	{
-		public bool isKinematic;
-		public bool useGravity = true;
 	}
 
 	public struct ContactPoint
 	{
 		public Vector3 point;
-		public Vector3 normal;
 		public Collider thisCollider, otherCollider;
 	}
 
@@ -121,9 +117,6 @@ namespace UnityEngine
 	{
 		public Collider collider;
 		public ContactPoint[] contacts;
-		public GameObject gameObject { get { return collider.gameObject; } }
-		public Transform transform { get { return collider.transform; } }
-		public Rigidbody rigidbody { get { return collider.attachedRigidbody; } }
 	}
 
 	public static class Physics
@@ -152,14 +145,7 @@ namespace UnityEngine
 			}
 			return hitInfo.collider != null;
 		}
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance) { return Raycast(ray, out hitInfo, distance, -5); }
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo) { return Raycast(ray, out hitInfo, Mathf.Infinity, -5); }
 		public static bool Raycast(Ray ray, float distance, int layerMask) { RaycastHit hit; return Raycast(ray, out hit, distance, layerMask); }
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance, int layerMask)
-		{
-			return Raycast(new Ray(origin, direction), out hitInfo, distance, layerMask);
-		}
-		public static bool Raycast(Vector3 origin, Vector3 direction, float distance, int layerMask) { return Raycast(new Ray(origin, direction), distance, layerMask); }
 
 		// A ray against the points within radius of a local segment (a sphere when the segment is a point).
 		internal static float RoundIntersect(Collider c, Ray ray, Vector3 halfAxis, float radius)
@@ -194,19 +180,17 @@ namespace UnityEngine
 					now.Add((a, b));
 					if (touching.Contains((a, b))) continue;
 					Vector3 point = Contact(a, b);
-					string message = a.isTrigger || b.isTrigger ? "OnTriggerEnter" : "OnCollisionEnter";
-					Notify(a, b, point, message);
-					Notify(b, a, point, message);
+					Notify(a, b, point);
+					Notify(b, a, point);
 				}
 			touching = now;
 		}
 
-		static void Notify(Collider self, Collider other, Vector3 point, string message)
+		static void Notify(Collider self, Collider other, Vector3 point)
 		{
 			if (self == null || other == null) return;
-			if (message == "OnTriggerEnter") { self.gameObject.SendMessage(message, other, SendMessageOptions.DontRequireReceiver); return; }
 			Collision collision = new Collision { collider = other, contacts = new[] { new ContactPoint { point = point, thisCollider = self, otherCollider = other } } };
-			self.gameObject.SendMessage(message, collision, SendMessageOptions.DontRequireReceiver);
+			self.gameObject.SendMessage("OnCollisionEnter", collision, SendMessageOptions.DontRequireReceiver);
 		}
 
 		static Vector2[] Box(Collider c)
