@@ -28,7 +28,6 @@ namespace UnityEngine
 		static string pendingLevel;
 		static int building;
 		static GameObject[] mouseTargets = new GameObject[2];
-		internal static string loadedLevelName = "";
 		internal static int loadedLevel;
 
 		class Routine { public MonoBehaviour owner; public IEnumerator it; public float until; public Coroutine handle, waitFor; }
@@ -233,7 +232,6 @@ namespace UnityEngine
 			foreach (GameObject g in objects.Where(g => g.transform.parentTransform == null && !g.dontDestroy).ToList()) DestroyNow(g);
 			building++;
 			try { build(); } finally { building--; }
-			loadedLevelName = name;
 			loadedLevel = sceneNames.IndexOf(name);
 			foreach (GameObject g in objects.Where(g => g.transform.parentTransform == null).ToList()) AwakenHierarchy(g);
 			SendToAll("OnLevelWasLoaded", loadedLevel);
