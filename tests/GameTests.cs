@@ -1,6 +1,7 @@
 // Jobs 5-8: play a level (link, flow, capture, supply, cut), the enemy AI, winning and losing, pause; and the rules they rest on.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -177,6 +178,16 @@ public class GameTests
 		Assert.Equal(45f, walls.wallDataList[1].ang.z);
 		Assert.Equal(3, walls.switchDataList.Count);
 		Assert.Equal(6f, walls.tutorialDataList[0].disappearDelay);
+
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");	// a device whose decimals have a comma
+		try {
+			LevelData comma = new LevelData("c1_4", 1, 4);
+			Assert.NotNull(comma.LoadLevel());
+			Assert.Equal(new Vector2(-3.5f, 1f), comma.cellDataList[0].pos);
+		} finally {
+			CultureInfo.CurrentCulture = culture;
+		}
 	}
 
 	[Fact]

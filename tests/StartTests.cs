@@ -35,6 +35,12 @@ public class StartTests
 		play.Then(() => play.Click("Chapter1"), "scene LevelSelection");
 		play.Then(() => play.player.Escape(), "scene ChapterSelection");
 		play.player.Wait(1f);
+		play.Then(() => play.Click("Chapter1"), "scene LevelSelection");
+		Input.SetKey(KeyCode.Escape, true);	// held for a second, the back key still goes back once
+		play.player.Wait(1f);
+		Input.SetKey(KeyCode.Escape, false);
+		play.player.Wait(1f);
+		Assert.NotNull(play.Line("Chapter1"));
 		play.Then(() => play.Click("Back"), "scene MainMenu");
 		play.player.Wait(1f);
 

@@ -230,9 +230,9 @@ public abstract class CellBase : LinkHole, IPool
 				{
 					linkEffectState = LinkEffectState.NONE;
 					
-					foreach(GameObject wordObj in linkEffectObjs)
+					for(int i =0; i<linkEffectObjs.Length; i++)
 					{
-						wordObj.transform.position -= linkEffectDiffPos;	
+						linkEffectObjs[i].transform.localPosition -= linkEffectDiffPos*linkEffectMag[i];	
 					}
 					
 					linkEffectDiffPos = Vector3.zero;
@@ -338,7 +338,7 @@ public abstract class CellBase : LinkHole, IPool
 		{
 			for(int i =0; i<linkEffectObjs.Length; i++)
 			{
-				linkEffectObjs[i].transform.position -= linkEffectDiffPos * linkEffectMag[i];
+				linkEffectObjs[i].transform.localPosition -= linkEffectDiffPos * linkEffectMag[i];
 			}
 		}
 		linkEffectDiffPos = Vector3.zero;

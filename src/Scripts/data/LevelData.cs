@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Xml;
 using System.Collections.Generic;
@@ -130,8 +131,8 @@ public class LevelData {
 		if( !defaultDelay.Equals( string.Empty ) ) {
 			string[] delayList = defaultDelay.Split( new[]{","}, StringSplitOptions.RemoveEmptyEntries );
 
-			defaultAIDelay.x = float.Parse(delayList[0].Trim ());
-			defaultAIDelay.y = float.Parse(delayList[1].Trim ());
+			defaultAIDelay.x = float.Parse(delayList[0].Trim (), CultureInfo.InvariantCulture);
+			defaultAIDelay.y = float.Parse(delayList[1].Trim (), CultureInfo.InvariantCulture);
 		}
 		
 		
@@ -162,7 +163,7 @@ public class LevelData {
 				string[] origDataList = gapData.Split(new[]{" "}, StringSplitOptions.RemoveEmptyEntries );;
 
 				if(origDataList.Length >= 2) {
-					scoreGapList.Add (new Vector2(float.Parse (origDataList[0]), float.Parse (origDataList[1])));
+					scoreGapList.Add (new Vector2(float.Parse (origDataList[0], CultureInfo.InvariantCulture), float.Parse (origDataList[1], CultureInfo.InvariantCulture)));
 				}
 			}
 		}
@@ -249,17 +250,17 @@ public class LevelData {
 		}
 
 		if( posList.Length == 2 ) {
-			tutorialData.pos = new Vector2( float.Parse (posList[0]), float.Parse(posList[1]));
+			tutorialData.pos = new Vector2( float.Parse (posList[0], CultureInfo.InvariantCulture), float.Parse(posList[1], CultureInfo.InvariantCulture));
 		}
 
 		if (!appear.Equals (string.Empty)) {
-			tutorialData.appearDelay = float.Parse (appear);
+			tutorialData.appearDelay = float.Parse (appear, CultureInfo.InvariantCulture);
 		}
 		if (!disappear.Equals (string.Empty)) {
-			tutorialData.disappearDelay = float.Parse (disappear);
+			tutorialData.disappearDelay = float.Parse (disappear, CultureInfo.InvariantCulture);
 		}
 		if (!scale.Equals (string.Empty)) {
-			tutorialData.scale = float.Parse (scale);
+			tutorialData.scale = float.Parse (scale, CultureInfo.InvariantCulture);
 		}
 		if (!basePos.Equals (string.Empty)) {
 			tutorialData.basePos = (basePos.ToLower().Equals("left")) ? TutorialData.BasePos.LEFT : TutorialData.BasePos.CENTER;
@@ -287,13 +288,13 @@ public class LevelData {
 			cellData.id = int.Parse (id);
 		}
 		if( !aiDelay.Equals (string.Empty) ) {
-			cellData.aiDelay = float.Parse (aiDelay);
+			cellData.aiDelay = float.Parse (aiDelay, CultureInfo.InvariantCulture);
 		}
-		cellData.eventInterval = interval.Equals (string.Empty) ? -1f : float.Parse (interval);
+		cellData.eventInterval = interval.Equals (string.Empty) ? -1f : float.Parse (interval, CultureInfo.InvariantCulture);
 		cellData.setCharacter (character);
 		cellData.seed = seed;
-		cellData.pos.x = float.Parse (posList [0].Trim ());
-		cellData.pos.y = float.Parse (posList [1].Trim ());
+		cellData.pos.x = float.Parse (posList [0].Trim (), CultureInfo.InvariantCulture);
+		cellData.pos.y = float.Parse (posList [1].Trim (), CultureInfo.InvariantCulture);
 		cellData.initSeed	= initSeed;
 		cellData.maxSeed	= maxSeed;
 
@@ -344,9 +345,9 @@ public class LevelData {
 		string duration		= node.Attributes["duration"].Value;
 		
 		
-		Vector2 origVec 	= new Vector2 (float.Parse (origin[0].Trim ()), float.Parse (origin[1].Trim ()));
-		Vector2 destiVec	= new Vector2 (float.Parse (destination[0].Trim ()), float.Parse (destination[1].Trim ()));
-		float time		= float.Parse (duration.Trim ());
+		Vector2 origVec 	= new Vector2 (float.Parse (origin[0].Trim (), CultureInfo.InvariantCulture), float.Parse (origin[1].Trim (), CultureInfo.InvariantCulture));
+		Vector2 destiVec	= new Vector2 (float.Parse (destination[0].Trim (), CultureInfo.InvariantCulture), float.Parse (destination[1].Trim (), CultureInfo.InvariantCulture));
+		float time		= float.Parse (duration.Trim (), CultureInfo.InvariantCulture);
 		MovePath movePath = new MovePath( origVec, destiVec, time, 0 );
 		
 		return movePath;
@@ -367,8 +368,8 @@ public class LevelData {
 			wallData.id			= int.Parse (id);
 		}
 		wallData.wallType		= xmlElement.GetAttribute ("type").Trim();
-		wallData.pos.x			= float.Parse (posList[0].Trim ());
-		wallData.pos.y			= float.Parse (posList[1].Trim ());
+		wallData.pos.x			= float.Parse (posList[0].Trim (), CultureInfo.InvariantCulture);
+		wallData.pos.y			= float.Parse (posList[1].Trim (), CultureInfo.InvariantCulture);
 		
 		if (!angleStr.Equals(string.Empty)) {
 			wallData.ang.z		= int.Parse (angleStr);
@@ -393,8 +394,8 @@ public class LevelData {
 			switchData.id		= int.Parse (id);
 		}
 		switchData.switchType	= xmlElement.GetAttribute ("type").Trim();
-		switchData.pos.x		= float.Parse (posList[0].Trim ());
-		switchData.pos.y		= float.Parse (posList[1].Trim ());
+		switchData.pos.x		= float.Parse (posList[0].Trim (), CultureInfo.InvariantCulture);
+		switchData.pos.y		= float.Parse (posList[1].Trim (), CultureInfo.InvariantCulture);
 
 		switchData.movementData = loadMovementData (xmlElement);
 		
@@ -412,12 +413,12 @@ public class LevelData {
 		string delayStr		= xmlElement.GetAttribute ("delay");
 		string countStr		= xmlElement.GetAttribute ("count");
 		
-		gunData.pos.x		= float.Parse (posList[0].Trim());
-		gunData.pos.y		= float.Parse (posList[1].Trim());
+		gunData.pos.x		= float.Parse (posList[0].Trim(), CultureInfo.InvariantCulture);
+		gunData.pos.y		= float.Parse (posList[1].Trim(), CultureInfo.InvariantCulture);
 		if (!angleStr.Equals(string.Empty)) {
 			gunData.ang.z	= int.Parse (angleStr);
 		}		// Rot
-		gunData.delay		= float.Parse (delayStr);
+		gunData.delay		= float.Parse (delayStr, CultureInfo.InvariantCulture);
 		gunData.count		= int.Parse (countStr);
 		
 		gunData.movementData = loadMovementData (xmlElement);

@@ -26,8 +26,8 @@ public class SwingHorizontal : PausibleBehaviour {
 		float min = cameraMinX + width;
 		float max = cameraMaxX - width;
 		
-		float moveLeft = transform.position.x - max;
-		float moveRight = min - transform.position.x;
+		float moveLeft = transform.position.x - min;
+		float moveRight = max - transform.position.x;
 
 		if (state == State.LEFT && moveLeft <= 0) {
 			state = State.RIGHT;

@@ -50,10 +50,10 @@ public class MapLoader : MonoBehaviour
 		
 		foreach(string str in arr){
 			string[] valStr = str.Split(new string[]{"~",":"}, System.StringSplitOptions.RemoveEmptyEntries);
-			float ratioMin = float.Parse(valStr[0]);
+			float ratioMin = float.Parse(valStr[0], System.Globalization.CultureInfo.InvariantCulture);
 			
-			if(ratioMin <= screenRatio && screenRatio < float.Parse(valStr[1])){
-				Camera.main.orthographicSize = float.Parse(valStr[2]);
+			if(ratioMin <= screenRatio && screenRatio < float.Parse(valStr[1], System.Globalization.CultureInfo.InvariantCulture)){
+				Camera.main.orthographicSize = float.Parse(valStr[2], System.Globalization.CultureInfo.InvariantCulture);
 				break;
 			}
 		}

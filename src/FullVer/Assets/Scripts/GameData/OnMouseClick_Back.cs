@@ -6,7 +6,7 @@ public class OnMouseClick_Back : MonoBehaviour
 	{
 		if(Application.platform == RuntimePlatform.Android)
 		{
-		    if(Input.GetKey(KeyCode.Escape))
+		    if(Input.GetKeyUp(KeyCode.Escape))
         	{
 				OnMouseClick();
 				return;

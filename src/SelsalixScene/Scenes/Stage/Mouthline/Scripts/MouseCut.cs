@@ -47,6 +47,7 @@ public class MouseCut : PausibleBehaviour {
 		    float angle = Mathf.Atan2(diffY, diffX) * 180 / Mathf.PI;
 			transform.rotation = Quaternion.Euler(0, 0, angle);
 			ani.transform.position = mousePos;
+			this.renderer.enabled = true;
 
 			if (!ani.isPlaying() || ani.paused) {
 				ani.Play();
