@@ -62,7 +62,7 @@ public class CharacterBasedInformation
 		if(seed > 120)
 			return 0.4f;
 		else
-			return 2.25f/(0.75f+0.04f*((float)seed));
+			return 2.25f/(0.75f+0.04f*seed);
 
 	}
 	

@@ -31,7 +31,7 @@ public class CellAnimation : MonoBehaviour {
 		
 		float startTime1 = time;		
 		aniSprite.Play(clipId, startTime1);
-		aniSprite.SetFrame((int)time % (int)aniSprite.CurrentClip.frames.Length);
+		aniSprite.SetFrame((int)time % aniSprite.CurrentClip.frames.Length);
 	}
 
 	void PlayIndex (string clipName) {

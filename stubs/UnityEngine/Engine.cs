@@ -448,7 +448,7 @@ namespace UnityEngine
 					object r = Invoke(c, name, value, out m);
 					if (m == null) continue;
 					received = true;
-					if (r is IEnumerator && c is MonoBehaviour) Engine.StartCoroutine((MonoBehaviour)c, (IEnumerator)r);
+					if (r is IEnumerator) Engine.StartCoroutine(c, (IEnumerator)r);
 				}
 			if (!received && options == SendMessageOptions.RequireReceiver)
 				Debug.Log("SendMessage " + name + " has no receiver! (" + g.name + ")");

@@ -127,7 +127,7 @@ public class GameBoard : PausibleBehaviour {
 			RegistMoveObj(newMovement);
 			
 			ChangeTarget(preCell, newActiveCell);
-			linkableList.Remove((LinkHole)preCell);
+			linkableList.Remove(preCell);
 			Destroy(preCell.gameObject);
 			
 			newActiveCell.Initialize();

@@ -17,7 +17,7 @@ public class TitleHide : MonoBehaviour
 	private void Start()
 	{
 		Vector3 size = base.renderer.bounds.size;
-		Vector3 vector = Camera.mainCamera.ScreenToWorldPoint(new Vector3(0f, (float)Screen.height, 0f));
+		Vector3 vector = Camera.mainCamera.ScreenToWorldPoint(new Vector3(0f, Screen.height, 0f));
 		this.initPos = base.transform.position;
 		this.lastPos.x = this.initPos.x;
 		this.lastPos.y = vector.y + size.y / 2f;

@@ -51,10 +51,10 @@ public class BuffManager : PausibleBehaviour {
 			}else if((buff.type == Buff.Type.SEED_PLUS)){					// seed plus
 				activeCell.seed += (int)buff.values[0];
 			}else if((buff.type == Buff.Type.SEED_MINUS)){					// seed minus 
-				activeCell.seed -= (int)Mathf.Min(buff.values[0], (float)(activeCell.seed - 1));
+				activeCell.seed -= (int)Mathf.Min(buff.values[0], activeCell.seed - 1);
 			}else if((buff.type == Buff.Type.NUCLIA_SEED_PLUS)){
 				if(activeCell != null){
-					activeCell.AddSeed((int)buff.values[0], (CellBase.Tribe)(int)buff.objs[0], (CellBase.Character)(int)buff.objs[1], (IAIBase)buff.objs[2], (float)buff.objs[3]);
+					activeCell.AddSeed((int)buff.values[0], (CellBase.Tribe)buff.objs[0], (CellBase.Character)buff.objs[1], (IAIBase)buff.objs[2], (float)buff.objs[3]);
 				}
 			}else if((buff.type == Buff.Type.CHANGE_TO_CHLORY)){
 				GameObject.FindGameObjectWithTag("GameBoard").GetComponent<GameBoard>().ChangeToActiveCell(cell, CellBase.Tribe.CHLORY, CellBase.Character.CHLORY, 0, null, -1);

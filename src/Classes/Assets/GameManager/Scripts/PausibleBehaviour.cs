@@ -12,7 +12,7 @@ public abstract class PausibleBehaviour : MonoBehaviour {
 	}
 	public void OnPauseAni(bool flag)
 	{
-		Animation[] animations = (Animation[])gameObject.GetComponentsInChildren<Animation>();
+		Animation[] animations = gameObject.GetComponentsInChildren<Animation>();
 		foreach(Animation ani in animations)
 			foreach(AnimationState state in ani)
 			{
@@ -21,12 +21,12 @@ public abstract class PausibleBehaviour : MonoBehaviour {
 			}
 		
 		// tk2dSpriteAnimation
-		tk2dAnimatedSprite[] spriteAnims = (tk2dAnimatedSprite[])gameObject.GetComponentsInChildren<tk2dAnimatedSprite>();
+		tk2dAnimatedSprite[] spriteAnims = gameObject.GetComponentsInChildren<tk2dAnimatedSprite>();
 		foreach(tk2dAnimatedSprite anim in spriteAnims)
 			anim.paused = !flag;
 		
 		// Particle
-		ParticleSystem[] particles = (ParticleSystem[])gameObject.GetComponentsInChildren<ParticleSystem>();
+		ParticleSystem[] particles = gameObject.GetComponentsInChildren<ParticleSystem>();
 		foreach(ParticleSystem particle in particles)
 			if(flag)	particle.Play();
 			else		particle.Pause();
