@@ -50,11 +50,11 @@ public class ItemManager : PausibleBehaviour
 	{
 		if (this.readyItem != null)
 		{
-			foreach (GameObject current in this.readyObjs)
+			foreach (GameObject readyObj in this.readyObjs)
 			{
-				if (current != null)
+				if (readyObj != null)
 				{
-					current.SendMessage("RemoveOnSelectBuff");
+					readyObj.SendMessage("RemoveOnSelectBuff");
 				}
 			}
 			this.CancelItem(this.readyItem.type);
@@ -63,59 +63,59 @@ public class ItemManager : PausibleBehaviour
 		}
 		if (item.type == Item.Type.BREAK_WALL)
 		{
-			List<GameObject> list = this.board.GetAllWalls();
+			List<GameObject> walls = this.board.GetAllWalls();
 			this.readyItem = item;
 			Buff buff = this.buffCache.GetBuff(Buff.Type.BREAK_WALL);
 			buff.receiver = base.gameObject;
-			foreach (GameObject current2 in list)
+			foreach (GameObject wall in walls)
 			{
-				this.readyObjs.Add(current2);
-				if (current2 != null)
+				this.readyObjs.Add(wall);
+				if (wall != null)
 				{
-					current2.SendMessage("AddOnSelectBuff", buff);
+					wall.SendMessage("AddOnSelectBuff", buff);
 				}
 			}
 		}
 		else if (item.type == Item.Type.SEED_PLUS || item.type == Item.Type.SEED_MINUS)
 		{
-			List<CellBase> list2 = this.board.GetAllCells();
+			List<CellBase> cells = this.board.GetAllCells();
 			if (item.type == Item.Type.SEED_PLUS || item.type == Item.Type.SEED_MINUS)
 			{
 				this.readyItem = item;
-				foreach (CellBase current3 in list2)
+				foreach (CellBase cell in cells)
 				{
-					if (item.type == Item.Type.SEED_PLUS && current3.tribe != CellBase.Tribe.NEUTRALITY && current3.tribe == this.board.ControllableTribe)
+					if (item.type == Item.Type.SEED_PLUS && cell.tribe != CellBase.Tribe.NEUTRALITY && cell.tribe == this.board.ControllableTribe)
 					{
-						this.readyObjs.Add(current3.gameObject);
+						this.readyObjs.Add(cell.gameObject);
 					}
-					else if (item.type == Item.Type.SEED_MINUS && current3.tribe != CellBase.Tribe.NEUTRALITY && current3.tribe != this.board.ControllableTribe)
+					else if (item.type == Item.Type.SEED_MINUS && cell.tribe != CellBase.Tribe.NEUTRALITY && cell.tribe != this.board.ControllableTribe)
 					{
-						this.readyObjs.Add(current3.gameObject);
+						this.readyObjs.Add(cell.gameObject);
 					}
 				}
-				Buff buff2 = null;
+				Buff buff = null;
 				if (item.type == Item.Type.SEED_PLUS)
 				{
-					buff2 = this.buffCache.GetBuff(Buff.Type.SEED_PLUS);
+					buff = this.buffCache.GetBuff(Buff.Type.SEED_PLUS);
 				}
 				else if (item.type == Item.Type.SEED_MINUS)
 				{
-					buff2 = this.buffCache.GetBuff(Buff.Type.SEED_MINUS);
+					buff = this.buffCache.GetBuff(Buff.Type.SEED_MINUS);
 				}
-				if (buff2 != null)
+				if (buff != null)
 				{
-					buff2.receiver = base.gameObject;
+					buff.receiver = base.gameObject;
 				}
-				foreach (GameObject current4 in this.readyObjs)
+				foreach (GameObject readyObj in this.readyObjs)
 				{
-					current4.SendMessage("AddOnSelectBuff", buff2);
+					readyObj.SendMessage("AddOnSelectBuff", buff);
 				}
 			}
 		}
 		else if (item.type == Item.Type.SEED_SPEED_UP || item.type == Item.Type.SEED_SPEED_DOWN)
 		{
 			this.UseSunlight(item.price);
-			List<CellBase> list3 = this.board.GetAllCells();
+			List<CellBase> cells = this.board.GetAllCells();
 			if (item.type == Item.Type.SEED_SPEED_UP && this.soundSeedUp)
 			{
 				AudioManager.instance.PlayEffect(this.soundSeedUp);
@@ -124,40 +124,40 @@ public class ItemManager : PausibleBehaviour
 			{
 				AudioManager.instance.PlayEffect(this.soundSeeddown);
 			}
-			foreach (CellBase current5 in list3)
+			foreach (CellBase cell in cells)
 			{
 				base.gameObject.BroadcastMessage("ResetFrameColorDelay", item);
-				if (item.type == Item.Type.SEED_SPEED_DOWN && current5.tribe != this.board.ControllableTribe && current5.tribe != CellBase.Tribe.NEUTRALITY)
+				if (item.type == Item.Type.SEED_SPEED_DOWN && cell.tribe != this.board.ControllableTribe && cell.tribe != CellBase.Tribe.NEUTRALITY)
 				{
-					current5.SendMessage("AddBuff", this.buffCache.GetBuff(Buff.Type.SEED_SPEED_DOWN));
+					cell.SendMessage("AddBuff", this.buffCache.GetBuff(Buff.Type.SEED_SPEED_DOWN));
 				}
-				else if (item.type == Item.Type.SEED_SPEED_UP && current5.tribe == this.board.ControllableTribe && current5.tribe != CellBase.Tribe.NEUTRALITY)
+				else if (item.type == Item.Type.SEED_SPEED_UP && cell.tribe == this.board.ControllableTribe && cell.tribe != CellBase.Tribe.NEUTRALITY)
 				{
-					current5.SendMessage("AddBuff", this.buffCache.GetBuff(Buff.Type.SEED_SPEED_UP));
+					cell.SendMessage("AddBuff", this.buffCache.GetBuff(Buff.Type.SEED_SPEED_UP));
 				}
 			}
 		}
 		else if (item.type == Item.Type.CHANGE_TO_CHLORY)
 		{
-			List<CellBase> list4 = this.board.GetAllCells();
+			List<CellBase> cells = this.board.GetAllCells();
 			this.readyItem = item;
-			foreach (CellBase current6 in list4)
+			foreach (CellBase cell in cells)
 			{
-				if (current6.tribe != this.board.ControllableTribe)
+				if (cell.tribe != this.board.ControllableTribe)
 				{
-					this.readyObjs.Add(current6.gameObject);
+					this.readyObjs.Add(cell.gameObject);
 				}
 			}
-			Buff buff3 = this.buffCache.GetBuff(Buff.Type.CHANGE_TO_CHLORY);
-			if (buff3 != null)
+			Buff buff = this.buffCache.GetBuff(Buff.Type.CHANGE_TO_CHLORY);
+			if (buff != null)
 			{
-				buff3.receiver = base.gameObject;
+				buff.receiver = base.gameObject;
 			}
-			foreach (GameObject current7 in this.readyObjs)
+			foreach (GameObject readyObj in this.readyObjs)
 			{
-				if (current7 != null)
+				if (readyObj != null)
 				{
-					current7.SendMessage("AddOnSelectBuff", buff3);
+					readyObj.SendMessage("AddOnSelectBuff", buff);
 				}
 			}
 		}
@@ -166,9 +166,9 @@ public class ItemManager : PausibleBehaviour
 
 	private void UseSunlight(int price)
 	{
-		int num = PreferencesManager.GetSunlight();
-		num -= price;
-		PreferencesManager.SetSunlight(num);
+		int count = PreferencesManager.GetSunlight();
+		count -= price;
+		PreferencesManager.SetSunlight(count);
 		this.sunlight.SendMessage("Invalidate");
 		base.gameObject.BroadcastMessage("Invalidate");
 	}
@@ -193,11 +193,11 @@ public class ItemManager : PausibleBehaviour
 			AudioManager.instance.PlayEffect(this.soundBreakWall);
 		}
 		base.gameObject.BroadcastMessage("ResetFrameColor", this.BuffTypeToItemType(buff.type));
-		foreach (GameObject current in this.readyObjs)
+		foreach (GameObject readyObj in this.readyObjs)
 		{
-			if (current != null)
+			if (readyObj != null)
 			{
-				current.SendMessage("RemoveOnSelectBuff", SendMessageOptions.DontRequireReceiver);
+				readyObj.SendMessage("RemoveOnSelectBuff", SendMessageOptions.DontRequireReceiver);
 			}
 		}
 		this.readyObjs.Clear();
@@ -222,21 +222,21 @@ public class ItemManager : PausibleBehaviour
 	{
 		if (type == Buff.Type.BREAK_WALL)
 		{
-			List<GameObject> list = this.board.GetAllWalls();
-			foreach (GameObject current in list)
+			List<GameObject> walls = this.board.GetAllWalls();
+			foreach (GameObject wall in walls)
 			{
-				if (current != null)
+				if (wall != null)
 				{
-					current.SendMessage("RemoveOnSelectBuff");
+					wall.SendMessage("RemoveOnSelectBuff");
 				}
 			}
 		}
 		else
 		{
-			List<CellBase> list2 = this.board.GetAllCells();
-			foreach (CellBase current2 in list2)
+			List<CellBase> cells = this.board.GetAllCells();
+			foreach (CellBase cell in cells)
 			{
-				current2.gameObject.SendMessage("RemoveOnSelectBuff");
+				cell.gameObject.SendMessage("RemoveOnSelectBuff");
 			}
 		}
 	}
