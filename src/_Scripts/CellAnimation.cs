@@ -29,8 +29,7 @@ public class CellAnimation : MonoBehaviour {
 			time = Random.Range(0.0f, 10.0f);
 		}
 		
-		float startTime1 = time;		
-		aniSprite.Play(clipId, startTime1);
+		aniSprite.Play(clipId, time);
 		aniSprite.SetFrame((int)time % aniSprite.CurrentClip.frames.Length);
 	}
 

@@ -11,12 +11,10 @@ public class Initializer_LevelSelection : MonoBehaviour
 
 	private void broadcastMessageAll(string msg, object param)
 	{
-		GameObject[] array = (GameObject[])UnityEngine.Object.FindSceneObjectsOfType(typeof(GameObject));
-		GameObject[] array2 = array;
-		for (int i = 0; i < array2.Length; i++)
+		GameObject[] gameObjects = (GameObject[])UnityEngine.Object.FindSceneObjectsOfType(typeof(GameObject));
+		for (int i = 0; i < gameObjects.Length; i++)
 		{
-			GameObject gameObject = array2[i];
-			gameObject.SendMessage(msg, param, SendMessageOptions.DontRequireReceiver);
+			gameObjects[i].SendMessage(msg, param, SendMessageOptions.DontRequireReceiver);
 		}
 	}
 }

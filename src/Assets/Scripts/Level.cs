@@ -37,19 +37,19 @@ public class Level : MonoBehaviour
 		}
 		set
 		{
-			string text = this.chapter.ToString("D2");
+			string chapterNumber = this.chapter.ToString("D2");
 			this._state = value;
 			if (value == Level.State.LOCK)
 			{
-				Texture texture = (Texture)Resources.Load("Image/LevelSelection/stage_" + text + "_bubble_lock", typeof(Texture));
+				Texture texture = (Texture)Resources.Load("Image/LevelSelection/stage_" + chapterNumber + "_bubble_lock", typeof(Texture));
 				this.frame.texture = texture;
 				this.label.SetActiveRecursively(false);
 				this.dismissStars();
 			}
 			else if (value == Level.State.OPEN)
 			{
-				Texture texture2 = (Texture)Resources.Load("Image/LevelSelection/stage_" + text + "_bubble", typeof(Texture));
-				this.frame.texture = texture2;
+				Texture texture = (Texture)Resources.Load("Image/LevelSelection/stage_" + chapterNumber + "_bubble", typeof(Texture));
+				this.frame.texture = texture;
 				this.label.SetActiveRecursively(true);
 				this.showStars();
 			}
@@ -80,8 +80,7 @@ public class Level : MonoBehaviour
 	{
 		for (int i = 0; i < this.stars.Length; i++)
 		{
-			GameObject gameObject = this.stars[i];
-			gameObject.gameObject.SetActiveRecursively(false);
+			this.stars[i].SetActiveRecursively(false);
 		}
 	}
 
@@ -89,14 +88,13 @@ public class Level : MonoBehaviour
 	{
 		for (int i = 0; i < this.stars.Length; i++)
 		{
-			GameObject gameObject = this.stars[i];
 			if (this.starCount > i)
 			{
-				gameObject.gameObject.SetActiveRecursively(true);
+				this.stars[i].SetActiveRecursively(true);
 			}
 			else
 			{
-				gameObject.gameObject.SetActiveRecursively(false);
+				this.stars[i].SetActiveRecursively(false);
 			}
 		}
 	}

@@ -11,7 +11,7 @@ public class LevelFrame : MonoBehaviour
 
 	private void ChangeChapter(int chapter)
 	{
-		string text = chapter.ToString("D2");
-		this.texture.texture = (Texture)Resources.Load("Image/LevelSelection/stage_" + text + "_frame", typeof(Texture));
+		string chapterNumber = chapter.ToString("D2");
+		this.texture.texture = (Texture)Resources.Load("Image/LevelSelection/stage_" + chapterNumber + "_frame", typeof(Texture));
 	}
 }

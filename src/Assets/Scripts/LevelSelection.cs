@@ -37,10 +37,10 @@ public class LevelSelection : MonoBehaviour
 		windowData.Add("iLevelIndex", levelIndex);
 		if (levelIndex == 1)
 		{
-			WindowData windowData2 = new WindowData("Story");
-			windowData2.Add("iChapter", this.currentChapter);
+			WindowData storyData = new WindowData("Story");
+			storyData.Add("iChapter", this.currentChapter);
 			GameObject.FindGameObjectWithTag("WindowManager").SendMessage("Push", windowData);
-			GameObject.FindGameObjectWithTag("WindowManager").SendMessage("LoadLevel", windowData2);
+			GameObject.FindGameObjectWithTag("WindowManager").SendMessage("LoadLevel", storyData);
 		}
 		else
 		{

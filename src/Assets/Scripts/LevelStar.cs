@@ -13,15 +13,15 @@ public class LevelStar : MonoBehaviour
 
 	private int GetStars(int chapter)
 	{
-		int num = 0;
+		int stars = 0;
 		for (int i = 1; i <= 20; i++)
 		{
 			int levelScore = PreferencesManager.GetLevelScore(LevelData.GetLevelSigniture(chapter, i));
 			if (levelScore > 0)
 			{
-				num += levelScore;
+				stars += levelScore;
 			}
 		}
-		return num;
+		return stars;
 	}
 }

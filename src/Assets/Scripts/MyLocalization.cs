@@ -56,12 +56,10 @@ public class MyLocalization : MonoBehaviour
 		TextAsset textAsset = (TextAsset)Resources.Load(path, typeof(TextAsset));
 		if (textAsset != null)
 		{
-			XmlDocument xmlDocument = null;
-			XmlElement xml = null;
-			xmlDocument = new XmlDocument();
+			XmlDocument xmlDocument = new XmlDocument();
 			xmlDocument.XmlResolver = null;
 			xmlDocument.Load(new StringReader(textAsset.ToString()));
-			xml = xmlDocument.DocumentElement;
+			XmlElement xml = xmlDocument.DocumentElement;
 			this.LoadXml(xml);
 		}
 	}
@@ -70,12 +68,10 @@ public class MyLocalization : MonoBehaviour
 	{
 		this.LoadLanguage(language);
 		PreferencesManager.SetLanguage(language);
-		GUITextLocalization[] array = (GUITextLocalization[])UnityEngine.Object.FindSceneObjectsOfType(typeof(GUITextLocalization));
-		GUITextLocalization[] array2 = array;
-		for (int i = 0; i < array2.Length; i++)
+		GUITextLocalization[] localizations = (GUITextLocalization[])UnityEngine.Object.FindSceneObjectsOfType(typeof(GUITextLocalization));
+		for (int i = 0; i < localizations.Length; i++)
 		{
-			GUITextLocalization gUITextLocalization = array2[i];
-			gUITextLocalization.RefreshText();
+			localizations[i].RefreshText();
 		}
 	}
 
@@ -85,18 +81,16 @@ public class MyLocalization : MonoBehaviour
 		this.fontMap.Clear();
 		foreach (XmlElement xmlElement in xml.ChildNodes)
 		{
-			string attribute = xmlElement.GetAttribute("key");
-			string attribute2 = xmlElement.GetAttribute("font");
+			string key = xmlElement.GetAttribute("key");
+			string font = xmlElement.GetAttribute("font");
 			string innerXml = xmlElement.InnerXml;
-			this.map.Add(attribute, new TextData(attribute2, innerXml.Replace("&amp;", "&")));
+			this.map.Add(key, new TextData(font, innerXml.Replace("&amp;", "&")));
 		}
 	}
 
 	public string LanguageToPath(string language)
 	{
-		string text = "Language/";
-		text += language;
-		return text;
+		return "Language/" + language;
 	}
 
 	public string SystemToLanguage(SystemLanguage type)

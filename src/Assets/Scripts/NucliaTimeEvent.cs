@@ -17,8 +17,8 @@ public class NucliaTimeEvent : MonoBehaviour
 
 	private void OnTimeEvent()
 	{
-		GameObject gameObject = Utils.getChildObj(base.gameObject, "Character");
-		gameObject.SendMessage("PlayIndex", "Bomb");
+		GameObject character = Utils.getChildObj(base.gameObject, "Character");
+		character.SendMessage("PlayIndex", "Bomb");
 		if (this.soundBomb != null)
 		{
 			AudioManager.instance.PlayEffect(this.soundBomb);
@@ -27,21 +27,21 @@ public class NucliaTimeEvent : MonoBehaviour
 
 	private void Bomb()
 	{
-		CellBase component = base.gameObject.GetComponent<CellBase>();
-		CellAI component2 = base.gameObject.GetComponent<CellAI>();
-		List<CellBase> allRechableEnemyCells = this.gameBoard.GetAllRechableEnemyCells(component, this.dist);
+		CellBase cell = base.gameObject.GetComponent<CellBase>();
+		CellAI cellAI = base.gameObject.GetComponent<CellAI>();
+		List<CellBase> allRechableEnemyCells = this.gameBoard.GetAllRechableEnemyCells(cell, this.dist);
 		if (allRechableEnemyCells.Count > 0)
 		{
 			for (int i = 0; i < allRechableEnemyCells.Count; i++)
 			{
-				BuffCache component3 = GameObject.FindGameObjectWithTag("Cache").GetComponent<BuffCache>();
-				Buff buff = component3.GetBuff(Buff.Type.NUCLIA_SEED_PLUS);
+				BuffCache buffCache = GameObject.FindGameObjectWithTag("Cache").GetComponent<BuffCache>();
+				Buff buff = buffCache.GetBuff(Buff.Type.NUCLIA_SEED_PLUS);
 				buff.objs = new object[]
 				{
-					component.tribe,
-					component.character,
-					component2.ai,
-					component.cellInformation.eventInterval
+					cell.tribe,
+					cell.character,
+					cellAI.ai,
+					cell.cellInformation.eventInterval
 				};
 				allRechableEnemyCells[i].SendMessage("AddBuff", buff, SendMessageOptions.DontRequireReceiver);
 			}

@@ -15,8 +15,7 @@ public class OnClick_ChangeLanguage : MonoBehaviour
 		string language = this.localization.GetLanguage();
 		for (int i = 0; this.langs != null && i < this.langs.Length; i++)
 		{
-			string text = this.langs[i];
-			if (text.Equals(language))
+			if (this.langs[i].Equals(language))
 			{
 				this.count = i;
 			}

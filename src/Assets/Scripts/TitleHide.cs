@@ -17,10 +17,10 @@ public class TitleHide : MonoBehaviour
 	private void Start()
 	{
 		Vector3 size = base.renderer.bounds.size;
-		Vector3 vector = Camera.mainCamera.ScreenToWorldPoint(new Vector3(0f, Screen.height, 0f));
+		Vector3 screenTop = Camera.mainCamera.ScreenToWorldPoint(new Vector3(0f, Screen.height, 0f));
 		this.initPos = base.transform.position;
 		this.lastPos.x = this.initPos.x;
-		this.lastPos.y = vector.y + size.y / 2f;
+		this.lastPos.y = screenTop.y + size.y / 2f;
 		this.lastPos.z = this.initPos.z;
 	}
 
@@ -54,16 +54,16 @@ public class TitleHide : MonoBehaviour
 	private void translateHide()
 	{
 		Vector3 position = base.transform.position;
-		float num;
+		float moveY;
 		if (Mathf.Abs(this.moveYPerSec * Time.deltaTime) >= Mathf.Abs(this.lastPos.y - position.y))
 		{
-			num = this.lastPos.y - position.y;
+			moveY = this.lastPos.y - position.y;
 		}
 		else
 		{
-			num = this.moveYPerSec * Time.deltaTime;
+			moveY = this.moveYPerSec * Time.deltaTime;
 		}
-		if (this.translate(position, num, this.lastPos))
+		if (this.translate(position, moveY, this.lastPos))
 		{
 			this.onStart = false;
 			if (this.receiver != null)

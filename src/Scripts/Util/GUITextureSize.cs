@@ -39,13 +39,13 @@ public class GUITextureSize : MonoBehaviour {
 	
 	private void DoResizing() {
 		if(texture != null) {
-			int USEHHeight = Screen.height;
+			int screenHeight = Screen.height;
 			
 			int textureOrigHeight = texture.height;
 			int targetHeight = DeviceConfig.GetHeight();
-			float USR = (float)USEHHeight / targetHeight;
-			int resizeWidth = (int)(texture.width * USR * scale * transform.parent.localScale.x);
-			int resizeHeight = (int)(texture.height * USR * scale * transform.parent.localScale.x);
+			float screenRatio = (float)screenHeight / targetHeight;
+			int resizeWidth = (int)(texture.width * screenRatio * scale * transform.parent.localScale.x);
+			int resizeHeight = (int)(texture.height * screenRatio * scale * transform.parent.localScale.x);
 			
 			int posX = 0;
 			if(anchorH == AnchorH.RIGHT) {

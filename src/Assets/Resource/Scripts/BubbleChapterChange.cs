@@ -5,11 +5,11 @@ public class BubbleChapterChange : MonoBehaviour {
 	public void OnChapterChange(int chapter) {
 		tk2dAnimatedSprite ani = this.gameObject.GetComponent<tk2dAnimatedSprite>();
 		
-		 Object[] ary = Object.FindObjectsOfType(typeof(tk2dSpriteAnimation));
-	    foreach (Object value in ary) {
-			tk2dSpriteAnimation value2 = (tk2dSpriteAnimation)value;
-			if (value2.name.Equals("Bubble_0" + chapter)) {
-				ani.anim = value2;	
+		 Object[] animations = Object.FindObjectsOfType(typeof(tk2dSpriteAnimation));
+	    foreach (Object obj in animations) {
+			tk2dSpriteAnimation animation = (tk2dSpriteAnimation)obj;
+			if (animation.name.Equals("Bubble_0" + chapter)) {
+				ani.anim = animation;	
 			} 
 	    } 
 	}
