@@ -16,7 +16,7 @@ public class Player
 	{
 		this.output = output;
 		Engine.output = output;
-		Engine.SetScreen(960, 640);
+		Engine.SetScreen(Kit.ScreenWidth, Kit.ScreenHeight);
 		Engine.SceneLoaded -= Loaded;
 		Engine.SceneLoaded += Loaded;
 		Scenes.Register();
