@@ -1,4 +1,4 @@
-// Jobs 5-8: play a level (link, flow, capture, supply, cut), the enemy AI, winning and losing, pause; and the rules they rest on.
+// Play a level (link, flow, capture, supply, cut), the enemy AI, winning and losing, pause; and the rules they rest on.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -12,7 +12,7 @@ public class GameTests
 
 	// Level 1-1: Chlory cells at (180, 370) and (180, 170), neutral cells at (480, 370) taking 3 seeds and (730, 170) taking 5.
 	[Fact]
-	public void Job5_FromTheMenusACountDownThenADragLinksAndSeedsCaptureANeutralCell()
+	public void FromTheMenusACountDownThenADragLinksAndSeedsCaptureANeutralCell()
 	{
 		play.StartAt("MainMenu");
 		play.player.Wait(0.5f);
@@ -42,7 +42,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void Job5_ADragBetweenOwnCellsSuppliesAndASwipeCutsTheTentacle()
+	public void ADragBetweenOwnCellsSuppliesAndASwipeCutsTheTentacle()
 	{
 		play.Level(1, 1);
 		play.player.Drag(180f, 170f, 180f, 370f);
@@ -63,7 +63,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void Job6_EachEnemyAILinksByItself()
+	public void EachEnemyAILinksByItself()
 	{
 		HashSet<string> linked = new HashSet<string>();
 		foreach (int level in new[] { 2, 3, 4 }) {
@@ -81,7 +81,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void Job7_WinningShowsTimeAndStarsSavesThemOpensTheNextLevelAndTheBestTime()
+	public void WinningShowsTimeAndStarsSavesThemOpensTheNextLevelAndTheBestTime()
 	{
 		play.Level(1, 1);
 		play.player.Drag(180f, 370f, 480f, 370f);
@@ -115,7 +115,7 @@ public class GameTests
 
 	// Level 1-3: the enemy takes the lone Chlory cell.
 	[Fact]
-	public void Job7_LosingEveryOwnCellShowsStageFailed()
+	public void LosingEveryOwnCellShowsStageFailed()
 	{
 		play.Level(1, 3);
 		for (int i = 0; i < 30 && play.Line("StageFailedText") == null; i++) play.player.Wait(1f);
@@ -127,7 +127,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void Job8_PauseStopsBoardTimerAndAIContinueResumesHomeShowsPause()
+	public void PauseStopsBoardTimerAndAIContinueResumesHomeShowsPause()
 	{
 		play.Level(1, 2);
 		play.player.Wait(1f);
@@ -153,7 +153,7 @@ public class GameTests
 		play.NoErrors();
 	}
 
-	// ---- the rules the jobs rest on ----
+	// ---- the rules they rest on ----
 
 	[Fact]
 	public void LevelDataReadsAMap()

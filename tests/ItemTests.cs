@@ -1,4 +1,4 @@
-// Job 12: items in play, paid with sunlight (each item's count is the sunlight over its price); and the rules of each item.
+// Items in play, paid with sunlight (each item's count is the sunlight over its price); and the rules of each item.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -32,7 +32,7 @@ public class ItemTests
 
 	// Level 1-1: Chlory cells at (180, 370) and (180, 170), neutral cells at (480, 370) and (730, 170).
 	[Fact]
-	public void Job12_SeedPlusFromTheBarOnAnOwnCellAddsTenSeedsAndTheCountsAndSunlightGoDown()
+	public void SeedPlusFromTheBarOnAnOwnCellAddsTenSeedsAndTheCountsAndSunlightGoDown()
 	{
 		Level(1, 50);
 		Assert.Equal("50", play.At("Sunlight", 864, 45));

@@ -1,4 +1,4 @@
-// Job 14: settings (music, effects, language, reset, the test settings), through the player's scene "Setting".
+// Settings (music, effects, language, reset, the test settings), through the player's scene "Setting".
 using UnityEngine;
 using Xunit;
 

@@ -1,4 +1,4 @@
-// Job 13: the sunlight gifts, the review reward and the shop (the billing stand-in answers unpaid); and the rules they rest on.
+// The sunlight gifts, the review reward and the shop (the billing stand-in answers unpaid); and the rules they rest on.
 using System;
 using UnityEngine;
 using Xunit;
@@ -26,7 +26,7 @@ public class ShopTests
 	int Shown() { return int.Parse(play.Line("Sunlight").Split('"')[1]); }
 
 	[Fact]
-	public void Job13_FirstMainMenuVisitGives50WithItsDialogTheNextNothing()
+	public void FirstMainMenuVisitGives50WithItsDialogTheNextNothing()
 	{
 		MainMenu();
 		Assert.Equal("\"A gift for you:\\n50 sunlight!\"", Dialog());
@@ -45,7 +45,7 @@ public class ShopTests
 	}
 
 	[Fact]
-	public void Job13_PurchaseAsksThenFailsWithItsDialogAndNoSunlight()
+	public void PurchaseAsksThenFailsWithItsDialogAndNoSunlight()
 	{
 		Shop();
 		play.Click("Item0");
@@ -63,7 +63,7 @@ public class ShopTests
 	}
 
 	[Fact]
-	public void Job13_APaidAnswerAddsTheItemsSunlightAndTheLabelCountsUpToIt()
+	public void APaidAnswerAddsTheItemsSunlightAndTheLabelCountsUpToIt()
 	{
 		Shop();
 		IABAndroid.answerPaidForTests = true;
@@ -116,7 +116,7 @@ public class ShopTests
 	}
 
 	[Fact]
-	public void Job13_TheReviewDialogShowsOnceInChapter2AndNoClosesIt()
+	public void TheReviewDialogShowsOnceInChapter2AndNoClosesIt()
 	{
 		MainMenu();
 		play.Click("OK");

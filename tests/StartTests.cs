@@ -1,4 +1,4 @@
-// Jobs 1-4 and 15: the start, the menus, the chapter strip, level selection, loading, credits; and the rules they rest on.
+// The start, the menus, the chapter strip, level selection, loading, credits; and the rules they rest on.
 using System;
 using System.Linq;
 using UnityEngine;
@@ -17,7 +17,7 @@ public class StartTests
 	}
 
 	[Fact]
-	public void Job1_TitleTouchMainMenuFadeBackAndEscapeTwiceQuits()
+	public void TitleTouchMainMenuFadeBackAndEscapeTwiceQuits()
 	{
 		play.StartAt("Title");
 		Assert.Contains("\"Touch the screen\"", play.Line("TouchScreen"));
@@ -53,7 +53,7 @@ public class StartTests
 	}
 
 	[Fact]
-	public void Job1_TitleGoesOnByItselfAndTheToastPassesWithoutQuitting()
+	public void TitleGoesOnByItselfAndTheToastPassesWithoutQuitting()
 	{
 		play.StartAt("Title");
 		play.player.Escape();
@@ -67,7 +67,7 @@ public class StartTests
 	}
 
 	[Fact]
-	public void Job2_DragSnapsTheStripToAChapterAndAClickOpensIt()
+	public void DragSnapsTheStripToAChapterAndAClickOpensIt()
 	{
 		PreferencesManager.SetLevelScore("c2_1", 3);
 		play.StartAt("MainMenu");
@@ -91,7 +91,7 @@ public class StartTests
 	}
 
 	[Fact]
-	public void Job3_LevelSelectionShowsOpenLockedStarsAndTheFirstLevelsStory()
+	public void LevelSelectionShowsOpenLockedStarsAndTheFirstLevelsStory()
 	{
 		Chapter(1);
 		Assert.Contains("[stage_01_bubble]", play.Line("Level01"));
@@ -112,7 +112,7 @@ public class StartTests
 	}
 
 	[Fact]
-	public void Job3_StarsOfPlayedLevelsAndTheChapterTotal()
+	public void StarsOfPlayedLevelsAndTheChapterTotal()
 	{
 		PreferencesManager.SetLevelScore("c1_1", 3);
 		PreferencesManager.SetLevelScore("c1_2", 2);
@@ -124,7 +124,7 @@ public class StartTests
 	}
 
 	[Fact]
-	public void Job4_ALevelWithoutAMapShowsItsLoadingTextsThenGoesBackToLevelSelection()
+	public void ALevelWithoutAMapShowsItsLoadingTextsThenGoesBackToLevelSelection()
 	{
 		PreferencesManager.SetLevelScore("c1_20", 0);
 		Chapter(1);
@@ -140,7 +140,7 @@ public class StartTests
 	}
 
 	[Fact]
-	public void Job15_CreditsPlayTheMainMusicAndGoBack()
+	public void CreditsPlayTheMainMusicAndGoBack()
 	{
 		play.StartAt("MainMenu");
 		play.player.Wait(0.5f);

@@ -1,4 +1,4 @@
-// Jobs 9-11: walls, switches, moving things and guns; Nuclia's bomb; tutorials; and the rules they rest on.
+// Walls, switches, moving things and guns; Nuclia's bomb; tutorials; and the rules they rest on.
 // Level 1-5 (screen points): Chlory (130, 320), neutral cells N1 (480, 320) and N2 (230, 540, moved by loop 2), Peepee (830, 320);
 // latch wall 1 (330, 320) going down to (330, 140), break wall 3 (630, 320) between N1 and Peepee; switches 1 (130, 140),
 // 2 (60, 470), 3 (250, 140); a gun (400, 130) firing up across Chlory's tentacle to N1; a tutorial shown from 1 s to 6 s.
@@ -21,7 +21,7 @@ public class WallTests
 	static Tentacler TentacleTo(CellBase from, CellBase to) { return ((ActiveCell)from).GetTentaclerTargetTo(to); }
 
 	[Fact]
-	public void Job9_AWallStopsADrawnTentacleALatchSwitchMovesItAwayAndBackAndTheWallComingBackCutsTheTentacleItCrosses()
+	public void AWallStopsADrawnTentacleALatchSwitchMovesItAwayAndBackAndTheWallComingBackCutsTheTentacleItCrosses()
 	{
 		play.Level(1, 5);
 		CellBase chlory = Cell(-3.5f, 0f), n1 = Cell(0f, 0f);
@@ -51,7 +51,7 @@ public class WallTests
 	}
 
 	[Fact]
-	public void Job9_ALoopSwitchMovesItsCellRoundUntilUnlinkedAndABreakSwitchBreaksTheWallThePeepeeAIDidNotAimThrough()
+	public void ALoopSwitchMovesItsCellRoundUntilUnlinkedAndABreakSwitchBreaksTheWallThePeepeeAIDidNotAimThrough()
 	{
 		play.Level(1, 5);
 		CellBase n1 = Cell(0f, 0f), peepee = Cell(3.5f, 0f), n2 = Cell(-2.5f, 2.2f);
@@ -78,7 +78,7 @@ public class WallTests
 	}
 
 	[Fact]
-	public void Job9_AGunFiresOnlyOnceRechargedAndItsBulletCutsTheTentacleItCrossesWhereItCrosses()
+	public void AGunFiresOnlyOnceRechargedAndItsBulletCutsTheTentacleItCrossesWhereItCrosses()
 	{
 		play.Level(1, 5);
 		CellBase chlory = Cell(-3.5f, 0f), n1 = Cell(0f, 0f);
@@ -105,7 +105,7 @@ public class WallTests
 	// Level 1-6: Nuclia (480, 320) bombs every 3 s, reach 3; Chlory cells: small (330, 440), middle (630, 440), far (130, 320),
 	// and (480, 120) behind a wall.
 	[Fact]
-	public void Job10_NucliasBombTakesSeedsFromTheEnemyCellsItReachesAndTheSmallOneFallsToNuclia()
+	public void NucliasBombTakesSeedsFromTheEnemyCellsItReachesAndTheSmallOneFallsToNuclia()
 	{
 		play.Level(1, 6);
 		Assert.Equal("3", play.At("Chlory", 330, 440));
@@ -119,7 +119,7 @@ public class WallTests
 	}
 
 	[Fact]
-	public void Job11_ATutorialAppearsAndGoesAtItsTimesAndWaitsWhileTheGameIsPaused()
+	public void ATutorialAppearsAndGoesAtItsTimesAndWaitsWhileTheGameIsPaused()
 	{
 		play.Level(1, 5);
 		Assert.Null(play.Line("Tutorial(Clone)"));
@@ -135,7 +135,7 @@ public class WallTests
 		play.NoErrors();
 	}
 
-	// ---- the rules the jobs rest on ----
+	// ---- the rules they rest on ----
 
 	[Fact]
 	public void ALatchStopsAtItsLastEndGoesBackFromWhereItIsWhenStoppedAndALoopGoesRoundUntilStopped()
