@@ -3,8 +3,8 @@ using UnityEngine;
 [ExecuteInEditMode]
 public class GUITextureSize : MonoBehaviour {
 
-	new public AnchorH anchorH;
-	new public AnchorV anchorV = AnchorV.BOTTOM;
+	public AnchorH anchorH;
+	public AnchorV anchorV = AnchorV.BOTTOM;
 	
 	
 	
