@@ -7,6 +7,6 @@ public class ItemShop : MonoBehaviour
 
 	private void OnGUI()
 	{
-		GUITexture component = base.gameObject.GetComponent<GUITexture>();
+		GUITexture texture = base.gameObject.GetComponent<GUITexture>();
 	}
 }
