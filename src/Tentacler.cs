@@ -142,11 +142,11 @@ public class Tentacler : PausibleBehaviour {
 				for (int i = 0; i < coreList.Count - 1; i++) {
 					coreList[i].isContainSeed = coreList[i+1].isContainSeed;
 				}
-				coreList[coreList.Count - 1].isContainSeed = false;
 				if (coreList.Count > 0 && coreList[0].isContainSeed) {
 					coreList[0].isContainSeed = false;
 					targetLinkHole.SendMessage ("OnInjectSeed", new object[]{this, 1}, SendMessageOptions.DontRequireReceiver);
 				}
+				coreList[coreList.Count - 1].isContainSeed = false;
 			}
 		}
 		

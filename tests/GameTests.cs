@@ -53,7 +53,17 @@ public class GameTests
 
 		ActiveCell from = Engine.AllObjects().Select(g => g.GetComponent<ActiveCell>()).First(c => c != null && c.transform.position.y < -1f);
 		Assert.Contains(from.tentaclerList, t => t.state == Tentacler.State.LINKED);
-		play.player.Drag(120f, 280f, 240f, 260f);
+		play.player.Click(600f, 500f);	// a tap cuts nothing, and the swipe after it cuts only once it ends
+		play.player.Wait(0.1f);
+		Assert.DoesNotContain("<cutting>", play.Screen());
+		Input.SetMouse(new Vector3(120f, 280f, 0f), true);
+		Engine.Frame();
+		Input.SetMouse(new Vector3(240f, 260f, 0f), true);
+		Engine.Frame();
+		Engine.Frame();
+		Assert.Contains("<cut_path>", play.Screen());
+		Assert.DoesNotContain("<cutting>", play.Screen());
+		Input.SetMouse(new Vector3(240f, 260f, 0f), false);
 		play.player.Wait(0.1f);
 		Assert.Contains("<cutting>", play.Screen());
 		play.player.Wait(2f);
@@ -154,6 +164,55 @@ public class GameTests
 	}
 
 	// ---- the rules they rest on ----
+
+	// Level 1-4, each AI thinking for the Fatty cell at (3.5, 1.5): a tentacle to the neutral cell (-1, 1.8), then to the far Chlory
+	// cell (-3.5, 1) with 30 seeds and the near one (-1, -1.2) with 8.
+	[Fact]
+	public void WithOneSeedTheAIsTakeBackTheirTentaclesToNeutralCellsAndTheyCutEachLinkedAttackByItsOwnState()
+	{
+		foreach (IAIBase ai in new IAIBase[] { new AI_Fatty_01(), new AI_Nuclia_01(), new AI_Peepee_01(), new AI_Peepee_02(), new AI_Raddy_01(), new AI_Raddy_02() }) {
+			play.Level(1, 4);
+			foreach (CellAI each in UnityEngine.Object.FindObjectsOfType(typeof(CellAI))) each.timeRate = 0f;
+			Func<float, float, CellBase> cell = (x, y) => Engine.AllObjects().Select(g => g.GetComponent<CellBase>())
+				.First(c => c != null && (c.transform.position - new Vector3(x, y, 0f)).magnitude < 0.1f);
+			ActiveCell fatty = (ActiveCell)cell(3.5f, 1.5f);
+			CellAI fattyAI = fatty.GetComponent<CellAI>();
+			fatty.TryLinkTo(cell(-1f, 1.8f));
+			fatty.seed = 1;
+			ai.GoAI(fatty, fattyAI);
+			Assert.Equal(Tentacler.State.RETURNING, fatty.GetTentaclerTargetTo(cell(-1f, 1.8f)).state);
+
+			play.player.Wait(0.5f);
+			fatty.seed = 90;
+			fatty.TryLinkTo(cell(-3.5f, 1f));
+			fatty.TryLinkTo(cell(-1f, -1.2f));
+			Tentacler far = fatty.GetTentaclerTargetTo(cell(-3.5f, 1f)), near = fatty.GetTentaclerTargetTo(cell(-1f, -1.2f));
+			for (int i = 0; i < 300 && near.state != Tentacler.State.LINKED; i++) Engine.Frame();
+			ai.GoAI(fatty, fattyAI);
+			Assert.Equal(Tentacler.State.LINKING, far.state);
+			Assert.Equal(Tentacler.State.RETURNING, near.state);	// its target has fewer seeds than it holds
+			play.NoErrors();
+		}
+	}
+
+	// Level 1-1 with the neutral cell moved next to Chlory (-3, 0.5): a tentacle short enough for one core.
+	[Fact]
+	public void AShortTentacleOfOneCoreCarriesItsSeeds()
+	{
+		play.Level(1, 1);
+		CellBase chlory = Engine.AllObjects().Select(g => g.GetComponent<ActiveCell>()).First(c => c != null && c.transform.position.y > 0f);
+		CellBase neutral = Engine.AllObjects().Select(g => g.GetComponent<InactiveCell>()).First(c => c != null && c.transform.position.y > 0f);
+		Vector3 near = new Vector3(-2f, 0.5f, 0f);
+		neutral.transform.position = near;
+		((ActiveCell)chlory).TryLinkTo(neutral);
+		play.player.Wait(1f);
+		Tentacler tentacle = ((ActiveCell)chlory).GetTentaclerTargetTo(neutral);
+		Assert.Equal(Tentacler.State.LINKED, tentacle.state);
+		Assert.Single(tentacle.tentaclers[Tentacler.LEFT].coreList);
+		play.player.Wait(4f);
+		Assert.Equal(CellBase.Tribe.CHLORY, Engine.AllObjects().Select(g => g.GetComponent<CellBase>()).First(c => c != null && c.transform.position == near).tribe);
+		play.NoErrors();
+	}
 
 	[Fact]
 	public void LevelDataReadsAMap()

@@ -42,6 +42,7 @@ public class CutAnimation : PausibleBehaviour
 	{
 		isMouseDown = true;
 		mouseDragLine.pos1 = pos;
+		mouseDragLine.pos2 = pos;
 		showCutStartAni();
 	}
 	
@@ -77,6 +78,7 @@ public class CutAnimation : PausibleBehaviour
 	{
 		if(mouseDragLine.Distance() <= 0)
 		{
+			isCutting = false;
 			dismissAni();
 			return;
 		}

@@ -47,9 +47,9 @@ public class AI_Nuclia_01 : IAIBase
                 //시드가 1미만
                 ai.SetReturn(tentaclers);
             }
-            else if (ai.GetSeed(thisCell) > 1 && ai.GetSeed(thisCell) <= 5)
+            else if (ai.GetSeed(thisCell) >= 1 && ai.GetSeed(thisCell) <= 5)
             {
-                //1보다 크고 5이하
+                //1이상 5이하
                 if (tentaclersSupply.Count > 0)
                 {
                     ai.SetReturn(tentaclersSupply);//회수
@@ -105,7 +105,7 @@ public class AI_Nuclia_01 : IAIBase
                 {
                     foreach (Tentacler each in tentaclersLinked)
                     {
-                        if (ai.GetTentaclerState(tentaclersLinked[0]) == Tentacler.State.LINKED && ai.GetSeed(ai.GetTargetCell(each)) < ((ai.GetTentaclerDistance(each) / ai.GetSeedDistance(thisCell)) + 5))
+                        if (ai.GetTentaclerState(each) == Tentacler.State.LINKED && ai.GetSeed(ai.GetTargetCell(each)) < ((ai.GetTentaclerDistance(each) / ai.GetSeedDistance(thisCell)) + 5))
                         {
                             ai.CutDistance(each, ai.GetTentaclerDistance(each) - (ai.GetSeed(ai.GetTargetCell(each)) + 2) * ai.GetSeedDistance(thisCell));							
                         }
@@ -146,7 +146,7 @@ public class AI_Nuclia_01 : IAIBase
             {
                 ai.SetReturn(tentaclers);
             }
-            else if (ai.GetSeed(thisCell) > 1 && ai.GetSeed(thisCell) <= 5)
+            else if (ai.GetSeed(thisCell) >= 1 && ai.GetSeed(thisCell) <= 5)
             {
                 if (tentaclersSupply.Count > 0 || tentaclersNotOccupied.Count > 0)
                 {
@@ -196,7 +196,7 @@ public class AI_Nuclia_01 : IAIBase
                 {
                     foreach (Tentacler each in tentaclersLinked)
                     {
-                        if (ai.GetTentaclerState(tentaclersLinked[0]) == Tentacler.State.LINKED && ai.GetSeed(ai.GetTargetCell(each)) < ((ai.GetTentaclerDistance(each) / ai.GetSeedDistance(thisCell)) + 5))
+                        if (ai.GetTentaclerState(each) == Tentacler.State.LINKED && ai.GetSeed(ai.GetTargetCell(each)) < ((ai.GetTentaclerDistance(each) / ai.GetSeedDistance(thisCell)) + 5))
                         {
                             ai.CutDistance(each, ai.GetTentaclerDistance(each) - (ai.GetSeed(ai.GetTargetCell(each)) + 2) * ai.GetSeedDistance(thisCell));							
                         }

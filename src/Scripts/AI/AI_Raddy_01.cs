@@ -32,7 +32,7 @@ public class AI_Raddy_01 : IAIBase {
 		if(targetToAttack.Count <= targetToSupply.Count){
 			if(ai.GetSeed(thisCell) < 1){
 				ai.SetReturn(all);
-			}else if(ai.GetSeed(thisCell)> 1 && ai.GetSeed(thisCell) <= 5){
+			}else if(ai.GetSeed(thisCell)>= 1 && ai.GetSeed(thisCell) <= 5){
 				if(allSupply.Count > 0){
 					ai.SetReturn(allSupply);
 				}else if(allTargetEnemy.Count > 0){
@@ -75,7 +75,7 @@ public class AI_Raddy_01 : IAIBase {
 		}else if(targetToAttack.Count > targetToSupply.Count){
 			if(ai.GetSeed(thisCell) < 1){
 				ai.SetReturn(all);
-			}else if(ai.GetSeed(thisCell)> 1 && ai.GetSeed(thisCell) <= 5){
+			}else if(ai.GetSeed(thisCell)>= 1 && ai.GetSeed(thisCell) <= 5){
 				if(allSupply.Count > 0 || allTargetEnemy.Count > 0){
 					ai.SetReturn(allSupply);
 					ai.SetReturn(allTargetEnemy);

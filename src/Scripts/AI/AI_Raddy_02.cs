@@ -33,7 +33,7 @@ public class AI_Raddy_02 : IAIBase {
 		if(targetToAttack.Count <= targetToSupply.Count){
 			if(ai.GetSeed(thisCell) < 1){
 				ai.SetReturn(all);
-			}else if(ai.GetSeed(thisCell)> 1 && ai.GetSeed(thisCell) <= 5){
+			}else if(ai.GetSeed(thisCell)>= 1 && ai.GetSeed(thisCell) <= 5){
 				if(allSupply.Count > 0){
 					ai.SetReturn(allSupply);
 				}else if(allTargetEnemy.Count > 0){
@@ -76,7 +76,7 @@ public class AI_Raddy_02 : IAIBase {
 		}else if(targetToAttack.Count > targetToSupply.Count){
 			if(ai.GetSeed(thisCell) < 1){
 				ai.SetReturn(all);
-			}else if(ai.GetSeed(thisCell)> 1 && ai.GetSeed(thisCell) <= 5){
+			}else if(ai.GetSeed(thisCell)>= 1 && ai.GetSeed(thisCell) <= 5){
 				if(allSupply.Count > 0 || allTargetEnemy.Count > 0){
 					ai.SetReturn(allSupply);
 					ai.SetReturn(allTargetEnemy);
