@@ -73,6 +73,7 @@ public class WallTests
 		play.player.Wait(1.5f);
 		Assert.Null(play.At("Wall", 630, 320));
 		play.player.Wait(3f);
+		Assert.Null(play.Find("BreakParticle(Clone)"));	// the effect is gone once played
 		Assert.Contains(((ActiveCell)peepee).tentaclerList, t => t.targetLinkHole == n1 && t.state != Tentacler.State.NONE);
 		play.NoErrors();
 	}

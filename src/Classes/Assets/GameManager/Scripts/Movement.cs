@@ -126,7 +126,7 @@ public class Movement : PausibleBehaviour {
 		ParticleSystem particle = destroyEffect.GetComponent<ParticleSystem>();
 		particle.Play();
 		
-		Destroy(particle,particle.duration);
+		Destroy(destroyEffect,particle.duration);
 		Destroy(gameObject);
 	}
 	void OnStop()
