@@ -86,7 +86,7 @@ public class Player
 		Dictionary<string, int> counts = sorted.GroupBy(alike).ToDictionary(a => a.Key, a => a.Count());
 		HashSet<string> shown = new HashSet<string>();
 		return string.Join("\n", sorted.Where(l => counts[alike(l)] <= 8 || shown.Add(alike(l)))
-			.Select(l => counts[alike(l)] > 8 ? alike(l).Replace(" <", " x" + counts[alike(l)] + " <") : l.Replace('\t', ' ')));
+			.Select(l => counts[alike(l)] > 8 ? alike(l).Insert(l.IndexOf('\t'), " x" + counts[alike(l)]) : l.Replace('\t', ' ')));
 	}
 
 	static string Describe(Component c)

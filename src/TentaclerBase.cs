@@ -60,7 +60,7 @@ public class TentaclerBase {
 	}
 	
 	public void attachCoreOnReverseDistance (Core core, float axisZ) {
-		core.core.transform.position = new Vector3 (0, 0, -1);
+		core.core.transform.position = new Vector3 (0, 0, axisZ);
 		locateCore (core);
 		coreList.Add (core);
 	}
@@ -68,7 +68,7 @@ public class TentaclerBase {
 	public void locateCore (Core core) {
 		float coreDistance = distance - core.reverseDistance;
 		Vector2 corePos = line.PositionWithAngle (coreDistance, cosA, sinA);
-		core.core.transform.position = Utils.vector2to3 (corePos, -1);
+		core.core.transform.position = Utils.vector2to3 (corePos, core.core.transform.position.z);
 		if (coreDistance <= 0) {
 			core.ShowCore (false);
 		} else {

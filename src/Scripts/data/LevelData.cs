@@ -577,7 +577,7 @@ public class MovePath {
 
 	public Vector2 GetDeltaMove() {
 		Vector2 deltaMove = destination - origin;
-		deltaMove = (duration > 0) ? deltaMove / duration : origin;
+		deltaMove = (duration > 0) ? deltaMove / duration : Vector2.zero;
 		return deltaMove;
 	}
 	

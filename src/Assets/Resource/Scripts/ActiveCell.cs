@@ -16,7 +16,7 @@ public class ActiveCell : CellBase
     void Awake()
     {
         base.Awake();
-        GameObject.FindGameObjectWithTag("PoolManager").GetComponent<PoolManager>();
+        pool = GameObject.FindGameObjectWithTag("PoolManager").GetComponent<PoolManager>();
     }
 
     override public void Initialize()
@@ -261,7 +261,7 @@ public class ActiveCell : CellBase
     {
         foreach (Tentacler tentacler in tentaclerList)
         {
-            if (tentacler.state == Tentacler.State.LINKED && tentacler.state == Tentacler.State.LOCKED)
+            if (tentacler.state == Tentacler.State.LINKED || tentacler.state == Tentacler.State.LOCKED)
                 return true;
         }
         return false;

@@ -30,7 +30,7 @@ public class MapLoader : MonoBehaviour
 		levelData = (LevelData)windowData.GetValue("LevelData");
 		
 		chapterIndex = levelData.chapterIndex;
-		levelIndex = levelData.chapterIndex;
+		levelIndex = levelData.levelIndex;
 		
 		GameObject.FindGameObjectWithTag("Background").SendMessage("ChangeChapter", levelData.levelType);
 		AudioManager.instance.PlayBGM("ch_"+levelData.chapterIndex);
