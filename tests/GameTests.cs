@@ -200,13 +200,13 @@ public class GameTests
 	public void AShortTentacleOfOneCoreCarriesItsSeeds()
 	{
 		play.Level(1, 1);
-		CellBase chlory = Engine.AllObjects().Select(g => g.GetComponent<ActiveCell>()).First(c => c != null && c.transform.position.y > 0f);
+		ActiveCell chlory = Engine.AllObjects().Select(g => g.GetComponent<ActiveCell>()).First(c => c != null && c.transform.position.y > 0f);
 		CellBase neutral = Engine.AllObjects().Select(g => g.GetComponent<InactiveCell>()).First(c => c != null && c.transform.position.y > 0f);
 		Vector3 near = new Vector3(-2f, 0.5f, 0f);
 		neutral.transform.position = near;
-		((ActiveCell)chlory).TryLinkTo(neutral);
+		chlory.TryLinkTo(neutral);
 		play.player.Wait(1f);
-		Tentacler tentacle = ((ActiveCell)chlory).GetTentaclerTargetTo(neutral);
+		Tentacler tentacle = chlory.GetTentaclerTargetTo(neutral);
 		Assert.Equal(Tentacler.State.LINKED, tentacle.state);
 		Assert.Single(tentacle.tentaclers[Tentacler.LEFT].coreList);
 		play.player.Wait(4f);
