@@ -173,20 +173,18 @@ public class GameTests
 		foreach (IAIBase ai in new IAIBase[] { new AI_Fatty_01(), new AI_Nuclia_01(), new AI_Peepee_01(), new AI_Peepee_02(), new AI_Raddy_01(), new AI_Raddy_02() }) {
 			play.Level(1, 4);
 			foreach (CellAI each in UnityEngine.Object.FindObjectsOfType(typeof(CellAI))) each.timeRate = 0f;
-			Func<float, float, CellBase> cell = (x, y) => Engine.AllObjects().Select(g => g.GetComponent<CellBase>())
-				.First(c => c != null && (c.transform.position - new Vector3(x, y, 0f)).magnitude < 0.1f);
-			ActiveCell fatty = (ActiveCell)cell(3.5f, 1.5f);
+			ActiveCell fatty = (ActiveCell)Play.Cell(3.5f, 1.5f);
 			CellAI fattyAI = fatty.GetComponent<CellAI>();
-			fatty.TryLinkTo(cell(-1f, 1.8f));
+			fatty.TryLinkTo(Play.Cell(-1f, 1.8f));
 			fatty.seed = 1;
 			ai.GoAI(fatty, fattyAI);
-			Assert.Equal(Tentacler.State.RETURNING, fatty.GetTentaclerTargetTo(cell(-1f, 1.8f)).state);
+			Assert.Equal(Tentacler.State.RETURNING, fatty.GetTentaclerTargetTo(Play.Cell(-1f, 1.8f)).state);
 
 			play.player.Wait(0.5f);
 			fatty.seed = 90;
-			fatty.TryLinkTo(cell(-3.5f, 1f));
-			fatty.TryLinkTo(cell(-1f, -1.2f));
-			Tentacler far = fatty.GetTentaclerTargetTo(cell(-3.5f, 1f)), near = fatty.GetTentaclerTargetTo(cell(-1f, -1.2f));
+			fatty.TryLinkTo(Play.Cell(-3.5f, 1f));
+			fatty.TryLinkTo(Play.Cell(-1f, -1.2f));
+			Tentacler far = fatty.GetTentaclerTargetTo(Play.Cell(-3.5f, 1f)), near = fatty.GetTentaclerTargetTo(Play.Cell(-1f, -1.2f));
 			for (int i = 0; i < 300 && near.state != Tentacler.State.LINKED; i++) Engine.Frame();
 			ai.GoAI(fatty, fattyAI);
 			Assert.Equal(Tentacler.State.LINKING, far.state);
@@ -200,17 +198,16 @@ public class GameTests
 	public void AShortTentacleOfOneCoreCarriesItsSeeds()
 	{
 		play.Level(1, 1);
-		ActiveCell chlory = Engine.AllObjects().Select(g => g.GetComponent<ActiveCell>()).First(c => c != null && c.transform.position.y > 0f);
-		CellBase neutral = Engine.AllObjects().Select(g => g.GetComponent<InactiveCell>()).First(c => c != null && c.transform.position.y > 0f);
-		Vector3 near = new Vector3(-2f, 0.5f, 0f);
-		neutral.transform.position = near;
+		ActiveCell chlory = (ActiveCell)Play.Cell(-3f, 0.5f);
+		CellBase neutral = Play.Cell(0f, 0.5f);
+		neutral.transform.position = new Vector3(-2f, 0.5f, 0f);
 		chlory.TryLinkTo(neutral);
 		play.player.Wait(1f);
 		Tentacler tentacle = chlory.GetTentaclerTargetTo(neutral);
 		Assert.Equal(Tentacler.State.LINKED, tentacle.state);
 		Assert.Single(tentacle.tentaclers[Tentacler.LEFT].coreList);
 		play.player.Wait(4f);
-		Assert.Equal(CellBase.Tribe.CHLORY, Engine.AllObjects().Select(g => g.GetComponent<CellBase>()).First(c => c != null && c.transform.position == near).tribe);
+		Assert.Equal(CellBase.Tribe.CHLORY, Play.Cell(-2f, 0.5f).tribe);
 		play.NoErrors();
 	}
 

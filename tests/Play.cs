@@ -89,6 +89,13 @@ public class Play
 	// The line of the screen that shows the named object.
 	public string Line(string name) { return Screen().Split('\n').FirstOrDefault(l => l.StartsWith(name + " (")); }
 
+	// The cell at a board point.
+	public static CellBase Cell(float x, float y)
+	{
+		return Engine.AllObjects().Select(g => g.GetComponent<CellBase>())
+			.First(c => c != null && (c.transform.position - new Vector3(x, y, 0f)).magnitude < 0.1f);
+	}
+
 	public GameObject Find(string name) { return Engine.AllObjects().FirstOrDefault(g => g.name == name); }
 
 	public void Click(string name)

@@ -11,20 +11,13 @@ public class WallTests
 {
 	readonly Play play = new Play();
 
-	// The cell at a board point.
-	static CellBase Cell(float x, float y)
-	{
-		return Engine.AllObjects().Select(g => g.GetComponent<CellBase>())
-			.First(c => c != null && (c.transform.position - new Vector3(x, y, 0f)).magnitude < 0.1f);
-	}
-
 	static Tentacler TentacleTo(CellBase from, CellBase to) { return ((ActiveCell)from).GetTentaclerTargetTo(to); }
 
 	[Fact]
 	public void AWallStopsADrawnTentacleALatchSwitchMovesItAwayAndBackAndTheWallComingBackCutsTheTentacleItCrosses()
 	{
 		play.Level(1, 5);
-		CellBase chlory = Cell(-3.5f, 0f), n1 = Cell(0f, 0f);
+		CellBase chlory = Play.Cell(-3.5f, 0f), n1 = Play.Cell(0f, 0f);
 		play.player.Drag(130f, 320f, 480f, 320f);
 		play.player.Wait(0.2f);
 		Assert.Contains("<tentacle_chlory>", play.Screen());
@@ -54,7 +47,7 @@ public class WallTests
 	public void ALoopSwitchMovesItsCellRoundUntilUnlinkedAndABreakSwitchBreaksTheWallThePeepeeAIDidNotAimThrough()
 	{
 		play.Level(1, 5);
-		CellBase n1 = Cell(0f, 0f), peepee = Cell(3.5f, 0f), n2 = Cell(-2.5f, 2.2f);
+		CellBase n1 = Play.Cell(0f, 0f), peepee = Play.Cell(3.5f, 0f), n2 = Play.Cell(-2.5f, 2.2f);
 		play.player.Drag(130f, 320f, 60f, 470f);
 		play.player.Wait(1.5f);
 		Vector3 at = n2.transform.position;
@@ -82,7 +75,7 @@ public class WallTests
 	public void AGunFiresOnlyOnceRechargedAndItsBulletCutsTheTentacleItCrossesWhereItCrosses()
 	{
 		play.Level(1, 5);
-		CellBase chlory = Cell(-3.5f, 0f), n1 = Cell(0f, 0f);
+		CellBase chlory = Play.Cell(-3.5f, 0f), n1 = Play.Cell(0f, 0f);
 		play.player.Click(400f, 130f);	// not recharged yet
 		play.player.Wait(0.3f);
 		Assert.DoesNotContain("<bullet>", play.Screen());
@@ -172,7 +165,7 @@ public class WallTests
 	{
 		play.Level(1, 5);
 		GameBoard board = play.Find("GameBoard").GetComponent<GameBoard>();
-		CellBase n1 = Cell(0f, 0f), peepee = Cell(3.5f, 0f), chlory = Cell(-3.5f, 0f);
+		CellBase n1 = Play.Cell(0f, 0f), peepee = Play.Cell(3.5f, 0f), chlory = Play.Cell(-3.5f, 0f);
 		CellAI ai = peepee.GetComponent<CellAI>();
 		Assert.False(board.IsRechable(peepee, n1));
 		Assert.False(board.IsRechable(chlory, n1));
